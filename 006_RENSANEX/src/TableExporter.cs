@@ -1,0 +1,133 @@
+using System;
+using System.Data;
+using System.Collections;
+
+/// <summary>
+/// Data영역을 문자열로 변환 리턴 하는 클래스
+/// 형식 : Json /XML
+/// </summary>
+internal sealed class TableExporter
+{
+    public static string BuildExport(DataTable dt, string strType, string tableName, string ColumnMark, int iFont)
+    {   
+        if (dt == null)
+            return string.Empty;
+
+        if (strType.ToLower().Equals("json"))
+        {
+            System.Text.StringBuilder OutputData = new System.Text.StringBuilder();
+            ArrayList ColumnInfo = new ArrayList(); //Column
+            OutputData.AppendLine(string.Format("\t\"{0}\": [ ", tableName));
+
+            for (int i = 0; i < dt.Columns.Count; i++)
+            {
+                ColumnInfo.Add(string.Format("title:'{0}',fieldname:'{1}',width:{2},", dt.Columns[i].ColumnName, ColumnMark, iFont));
+            }
+
+            OutputData.AppendLine(JoinRow(ColumnInfo));
+            foreach (DataRow dr in dt.Rows)
+            {
+                ColumnInfo.Clear();
+                for (int i = 0; i < dt.Columns.Count; i++)
+                {
+                    ColumnInfo.Add(string.Format("\"{0}\"", TableExporter.EscapeCsv(dr[i].ToString())));
+                }
+
+                OutputData.AppendLine(JoinRow(ColumnInfo));
+            }
+
+            return OutputData.ToString().Trim();
+        }
+
+        if (strType.ToLower().Equals("xml"))
+        {
+            System.Text.StringBuilder OutputData = new System.Text.StringBuilder();
+            System.Collections.ArrayList ColumnInfo = new System.Collections.ArrayList(); //Column
+            OutputData.AppendLine(string.Format("<{0}>", tableName));
+            OutputData.AppendLine("\t<DATA>");
+
+            for (int i = 0; i < dt.Columns.Count; i++)
+            {
+                OutputData.AppendLine(string.Format("\t\t<Column title= \"{0}\" fieldname=\"{1}\"  width=\"{2}\" > </Column>", EscapeMarkup(dt.Columns[i].ColumnName), ColumnMark, iFont));
+            }
+
+            OutputData.AppendLine("\t</DATA>");
+            OutputData.AppendLine("\t<RESULT>");
+
+
+            foreach (DataRow dr in dt.Rows)
+            {
+                OutputData.AppendLine("\t\t<Row>");
+                for (int i = 0; i < dt.Columns.Count; i++)
+                {
+                    OutputData.AppendLine(string.Format("\t\t<{0}>{1}</{0}>", EscapeMarkup(dt.Columns[i].ColumnName), EscapeMarkup(dr[i].ToString())));
+                }
+                OutputData.AppendLine("\t\t</Row>");
+            }
+            OutputData.AppendLine("\t</RESULT>");
+            OutputData.Append(string.Format("</{0}>", tableName));
+        
+            return OutputData.ToString().Trim();
+        }
+        return string.Empty;
+    }
+
+    /// <summary>
+    /// ArrayList 정보를 문자열로 변환 리턴 구분자로 분리하여 출력
+    /// </summary>
+    public static string JoinValues(ArrayList ListInfo, string Delin)
+    {
+        if (ListInfo == null || ListInfo.Count <= 0)
+            return string.Empty;
+
+        if (string.IsNullOrEmpty(Delin))
+            Delin = string.Empty;
+
+        System.Text.StringBuilder RtnVal = new System.Text.StringBuilder();
+        if (ListInfo.Count == 1)
+        {
+            RtnVal.Append(ListInfo[0]);
+            return RtnVal.ToString();
+        }
+
+        for (int i = 0; i < ListInfo.Count - 1; i++)
+        {
+            RtnVal.Append(ListInfo[i]);
+            RtnVal.Append(Delin);
+        }
+        RtnVal.Append(ListInfo[ListInfo.Count - 1]);
+
+        return RtnVal.ToString();
+    }
+
+    /// <summary>
+    /// ArrayList 정보를 문자열로 변환 리턴 (,)로 분리하여 출력
+    /// </summary>
+    public static string JoinRow(ArrayList ListInfo)
+    {
+        return JoinValues (ListInfo, ",");
+    }
+
+    /// <summary>
+    /// Double Quotation(")을 없앤다.
+    /// </summary>
+    public static string EscapeCsv(string Disvalue)
+    {
+        if (string.IsNullOrEmpty(Disvalue))
+            return string.Empty;
+        return Disvalue.Replace("\"", "");
+    }
+
+    /// <summary>
+    /// XML 문자열
+    /// </summary>
+    public static string EscapeMarkup(String strValue)
+    {
+        strValue = strValue.Replace("&", "&amp;");
+        strValue = strValue.Replace("<", "&lt;");
+        strValue = strValue.Replace(">", "&gt;");
+        strValue = strValue.Replace("\"", "&quot;");
+        strValue = strValue.Replace("'", "&apos;");
+        return strValue;
+    }
+}
