@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 
-using RENSANEX.Common.Exception;
 
 namespace RENSANEX.Crypto.Utility
 {
