@@ -15,7 +15,7 @@ case "${1:-build}" in
   build) build ;;
   test)
     build
-    runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
+    runner=xunit.console.exe
     log=$(mktemp)
     set +e
     (cd tests/bin/Release/net48 && xvfb-run -a mono "$runner" RENSANEX.Tests.dll -noshadow -parallel none "${@:2}") 2>&1 | tee "$log"

@@ -1,4 +1,3 @@
-using RENSANEX.Common.Extension;
 using RENSANEX.Database.Amaranth.Model;
 using Newtonsoft.Json;
 using System.Collections.Generic;

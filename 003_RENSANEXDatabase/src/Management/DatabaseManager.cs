@@ -681,6 +681,12 @@ namespace RENSANEX.Database.Management
 
         public void BeginTransaction()
         {
+            lock (_SyncExecute)
+            {
+                // The statements that follow run in this transaction until Commit or Rollback.
+                if (this.UsePermanentConnection == false || this._DbCon == null) return;
+                if (this._dbTransaction == null) this._dbTransaction = this._DbCon.BeginTransaction();
+            }
         }
 
         public void EndTransaction()

@@ -326,6 +326,7 @@ namespace RENSANEX.Database.Management
                 {
                     if (UseTransaction) dbCmd.Transaction = _DbCon.BeginTransaction();
                 }
+                else dbCmd.Transaction = _dbTransaction;
 
                 dbCmd.CommandTimeout = DbCommandTimeout;
                 dbCmd.CommandText = szQuery;
@@ -415,6 +416,7 @@ namespace RENSANEX.Database.Management
                     //< Transaction Start >
                     if (UseTransaction) dbCmd.Transaction = _DbCon.BeginTransaction();
                 }
+                else dbCmd.Transaction = _dbTransaction;
                 string s;
                 // Lines run in order on one command and one transaction. Blank lines are skipped,
                 // but they still leave an error message, while the method still returns 0. The
@@ -526,6 +528,7 @@ namespace RENSANEX.Database.Management
                     //< Transaction Start >
                     if (UseTransaction) dbCmd.Transaction = _DbCon.BeginTransaction();
                 }
+                else dbCmd.Transaction = _dbTransaction;
 
                 // Each ArrayList element is cast to string. A non-string element throws, the batch
                 // rolls back, and the call returns -91. This overload reports no progress and does
@@ -632,6 +635,7 @@ namespace RENSANEX.Database.Management
                 {
                     if (UseTransaction) dbCmd.Transaction = _DbCon.BeginTransaction();
                 }
+                else dbCmd.Transaction = _dbTransaction;
 
                 // Each pair becomes a SqlParameter whatever the provider is. A null dicParam
                 // throws here and ends as -91, after the transaction is rolled back.

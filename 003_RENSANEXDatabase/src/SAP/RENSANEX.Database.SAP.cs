@@ -837,7 +837,7 @@ public class SAPConnection : SAPBase {
 		try {
 			// The first argument passed to Logon is a fixed 0, and the silent flag follows it. The
 			// COM result is converted to bool.
-			return Convert.ToBoolean(CallWithResult(_Instance, "Logon", 0, bSilent));
+			return Convert.ToBoolean(CallWithResult(_Instance, "Logon", new object[] { 0, bSilent }));
 		} catch (Exception ex) {
 			throw new Exception("SAPConnection->Logon 처리 오류.\n\n" + ex.ToString());
 		}
@@ -902,7 +902,7 @@ public class SAPFunction : SAPBase {
 		try {
 			// Export values are set through the indexed "Exports" property, keyed by parameter
 			// name.
-			SetProperty(_Instance, "Exports", szName, objValue);
+			SetProperty(_Instance, "Exports", new object[] { szName, objValue });
 		} catch (Exception ex) {
 			throw new Exception("SAPFunction->SetExportsData 처리 오류.\n\n" + ex.ToString());
 		}
