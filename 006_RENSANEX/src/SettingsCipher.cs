@@ -28,6 +28,11 @@ internal sealed class SettingsCipher
         return "KEY_PART_4";
     }
 
+    public SettingsCipher()
+    {
+        AES_KEY_SET();
+    }
+
     private void AES_KEY_SET()
     {
         sx.SetKey(CustKey1() + CustKey2() + CustKey3() + CustKey4());

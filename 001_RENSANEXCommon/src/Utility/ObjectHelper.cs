@@ -13,7 +13,7 @@ namespace RENSANEX.Common.Utility
 	public class ObjectHelper
 	{
 		/// <summary>
-		/// An unknown ProgID gives a null type, and CreateInstance then throws. That failure, like
+		/// An unknown ProgID makes CreateObject throw. That failure, like
 		/// any other, is only traced, and null is returned.
 		/// </summary>
 		public static object CreateComObject(string szProgId)
@@ -21,7 +21,7 @@ namespace RENSANEX.Common.Utility
 			object ret = null;
 			try
 			{
-    ret = Activator.CreateInstance(Type.GetTypeFromProgID(szProgId));
+    ret = Microsoft.VisualBasic.Interaction.CreateObject(szProgId);
 			} 
 			catch (Exception e)
 			{

@@ -94,6 +94,12 @@ namespace RENSANEX.Component
         }
 
         #endregion
+
+        public DBGateway()
+        {
+            SetODBCDatabaseManager(new ODBCDatabaseManager());
+        }
+
         #region IDBGateway 멤버
 
         public void SetDSNInfo(string Dsn, string Uid, string Pwd)
@@ -105,13 +111,13 @@ namespace RENSANEX.Component
 
         public string GetEncDSNInfo()
         {
-            ConnectionStringCipher objCipher = new ConnectionStringCipher();
+            SettingsCipher objCipher = new SettingsCipher();
             return objCipher.Encrypt(string.Format("{0};{1};{2};", GetDSNName(), GetUidName(), GetPwdName()));
         }
 
         public int SetEncDSNInfo(string encDsnInfo)
         {
-            ConnectionStringCipher objCipher = new ConnectionStringCipher();
+            SettingsCipher objCipher = new SettingsCipher();
             string szDecDsnInfo = objCipher.Decrypt(encDsnInfo);
             string[] splitInfo = szDecDsnInfo.Split(';');
 
@@ -179,7 +185,7 @@ namespace RENSANEX.Component
         public string RTableToNexacroData(string dataType, string id, string colType, int colSize)
         {
             DataTable originalTable = GetODBCDatabaseManager().RTable();
-            return NexacroDataConverter.BuildExport(originalTable, dataType, id, colType, colSize);
+            return TableExporter.BuildExport(originalTable, dataType, id, colType, colSize);
         }
 
         public int ExecuteNonQuery(string szQuery)

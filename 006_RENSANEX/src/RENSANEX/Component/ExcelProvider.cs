@@ -52,7 +52,7 @@ namespace RENSANEX.Component
             }
             #endregion
 
-            if (dMng.ExecuteReader(string.Format(@"SELECT * FROM [{0}]", SheetName), ref ds) < 0)
+            if (dMng.ExecuteReader(string.Format(@"SELECT * FROM [{0}]", SheetName), out ds) < 0)
             {
                 m_szLastMessage = dMng.LastErrorMessage;
                 return null;
@@ -113,7 +113,7 @@ namespace RENSANEX.Component
                 string szSheetName = row["TABLE_NAME"].ToString();
                 szSheetName = szSheetName.Remove(szSheetName.Length - 1);
 
-                if (dMng.ExecuteReader(string.Format(@"SELECT * FROM [{0}]", szSheetName), ref ds) < 0)
+                if (dMng.ExecuteReader(string.Format(@"SELECT * FROM [{0}]", szSheetName), out ds) < 0)
                 {
                     m_szLastMessage = dMng.LastErrorMessage;
                     return null;

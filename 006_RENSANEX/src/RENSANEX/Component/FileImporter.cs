@@ -315,7 +315,7 @@ namespace RENSANEX.Component
 
 		public string RTableToNexacroData(string dataType, string id, string colType, int colSize)
 		{
-			return NexacroDataConverter.BuildExport(resultTable, dataType, id, colType, colSize);
+			return TableExporter.BuildExport(resultTable, dataType, id, colType, colSize);
 		}
 		
 	}

@@ -11,6 +11,11 @@ namespace RENSANEX.Component
 		private System.ComponentModel.IContainer components = null;
 		public AxIAGridBizLib.AxIAGridBiz axIAG;
 
+		public FileImporterForm()
+		{
+			InitializeComponent();
+		}
+
 		/// <summary>
 		/// Clean up any resources being used.
 		/// </summary>

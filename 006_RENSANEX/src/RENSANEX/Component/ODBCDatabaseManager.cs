@@ -17,11 +17,11 @@ namespace RENSANEX.Component
 		
 		public ODBCDatabaseManager()
 		{
-			base.DbType = DatabaseType.MSSQL;
+			base.DbType = DatabaseType.ODBC;
 			base.UsePermanentConnection = false;
 			base.DbCommandTimeout = 180;
 			base.ConnectionString = String.Empty;
-			base.DbColumnNameType = ColumnNameType.UPPERCASE;
+			base.DbColumnNameType = ColumnNameType.UPPER;
 		}
 
 		public int ExecuteReader(string szQuery)
@@ -32,7 +32,7 @@ namespace RENSANEX.Component
 				DS_RESULT = null;
 			}
 
-			int iResult = base.ExecuteReader(szQuery, ref DS_RESULT);
+			int iResult = base.ExecuteReader(szQuery, out DS_RESULT);
 			if (0 != iResult)
 			{
 				return -1;
