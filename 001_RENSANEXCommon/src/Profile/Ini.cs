@@ -7,7 +7,7 @@ namespace RENSANEX.Common.Profile
 {
     /// <summary>
     /// Profile kept in an INI file ([section] lines followed by entry=value lines), read and
-    /// written in managed code.
+    /// written in managed code. Section and entry names are compared without regard to case.
     /// </summary>
     public class Ini : Profile
     {
@@ -19,20 +19,10 @@ namespace RENSANEX.Common.Profile
         {
             VerifyName();
             if (!File.Exists(Name)) return defaultValue;
-            string szSection = null;
-            foreach (string szLine in File.ReadAllLines(Name, Encoding.UTF8))
-            {
-                string szText = szLine.Trim();
-                if (szText.StartsWith("[") && szText.EndsWith("]"))
-                    szSection = szText.Substring(1, szText.Length - 2).Trim();
-                else if (string.Equals(szSection, section, StringComparison.OrdinalIgnoreCase))
-                {
-                    int nPos = szText.IndexOf('=');
-                    if (nPos > 0 && string.Equals(szText.Substring(0, nPos).Trim(), entry, StringComparison.OrdinalIgnoreCase))
-                        return szText.Substring(nPos + 1).Trim();
-                }
-            }
-            return defaultValue;
+            List<string> lines = new List<string>(File.ReadAllLines(Name, Encoding.UTF8));
+            int nSectionEnd;
+            int nLine = FindEntry(lines, section, entry, out nSectionEnd);
+            return nLine < 0 ? defaultValue : lines[nLine].Substring(lines[nLine].IndexOf('=') + 1).Trim();
         }
 
         /// <summary>
@@ -47,38 +37,44 @@ namespace RENSANEX.Common.Profile
 
             List<string> lines = File.Exists(Name) ? new List<string>(File.ReadAllLines(Name, Encoding.UTF8)) : new List<string>();
             string szNewLine = entry + "=" + Convert.ToString(value);
-            string szSection = null;
-            int nInsertAt = -1;
-            bool bDone = false;
-            for (int i = 0; i < lines.Count && !bDone; i++)
+            int nSectionEnd;
+            int nLine = FindEntry(lines, section, entry, out nSectionEnd);
+            if (nLine >= 0)
+                lines[nLine] = szNewLine;
+            else
             {
-                string szText = lines[i].Trim();
-                if (szText.StartsWith("[") && szText.EndsWith("]"))
-                    szSection = szText.Substring(1, szText.Length - 2).Trim();
-                else if (string.Equals(szSection, section, StringComparison.OrdinalIgnoreCase))
-                {
-                    int nPos = szText.IndexOf('=');
-                    if (nPos > 0 && string.Equals(szText.Substring(0, nPos).Trim(), entry, StringComparison.OrdinalIgnoreCase))
-                    {
-                        lines[i] = szNewLine;
-                        bDone = true;
-                    }
-                }
-                if (string.Equals(szSection, section, StringComparison.OrdinalIgnoreCase) && szText.Length > 0)
-                    nInsertAt = i + 1;
-            }
-            if (!bDone)
-            {
-                if (nInsertAt < 0)
+                if (nSectionEnd < 0)
                 {
                     lines.Add("[" + section + "]");
-                    nInsertAt = lines.Count;
+                    nSectionEnd = lines.Count;
                 }
-                lines.Insert(nInsertAt, szNewLine);
+                lines.Insert(nSectionEnd, szNewLine);
             }
             File.WriteAllLines(Name, lines.ToArray(), Encoding.UTF8);
 
             RaiseChangeEvent(false, ProfileChangeType.SetValue, section, entry, value);
+        }
+
+        /// <summary>
+        /// The line index of the entry in the section, or -1; nSectionEnd is the index after the
+        /// section's last non-blank line, or -1 when the section is missing.
+        /// </summary>
+        private static int FindEntry(List<string> lines, string section, string entry, out int nSectionEnd)
+        {
+            string szSection = null;
+            nSectionEnd = -1;
+            for (int i = 0; i < lines.Count; i++)
+            {
+                string szText = lines[i].Trim();
+                if (szText.StartsWith("[") && szText.EndsWith("]"))
+                    szSection = szText.Substring(1, szText.Length - 2).Trim();
+                if (!string.Equals(szSection, section, StringComparison.OrdinalIgnoreCase)) continue;
+                if (szText.Length > 0) nSectionEnd = i + 1;
+                int nPos = szText.IndexOf('=');
+                if (nPos > 0 && string.Equals(szText.Substring(0, nPos).Trim(), entry, StringComparison.OrdinalIgnoreCase))
+                    return i;
+            }
+            return -1;
         }
     }
 }
