@@ -74,7 +74,7 @@ namespace RENSANEX.Tests
         }
 
         [Fact]
-        public void ExecuteReader_ConvertsColumnNamesAndReadsOnPermanentConnection()
+        public void ExecuteReader_ConvertsColumnNamesAndReadsOnEitherConnection()
         {
             DatabaseManager dm = new DatabaseManager { DbType = DatabaseType.POSTGRESQL, DbColumnNameType = ColumnNameType.UPPER };
             DataSet ds;
@@ -88,15 +88,36 @@ namespace RENSANEX.Tests
             Assert.Equal(-91, dm.ExecuteReader("SELECT * FROM no_such_table", out ds));
             Assert.Null(ds);
 
-            dm.UsePermanentConnection = true;
-            Assert.Equal(0, dm.Connect());
-            DbDataReader reader;
-            Assert.Equal(0, dm.ExecuteReader("SELECT generate_series(1,3) AS n", out reader));
-            int sum = 0;
-            while (reader.Read()) sum += Convert.ToInt32(reader[0]);
-            reader.Close();
-            Assert.Equal(6, sum);
+            foreach (bool permanent in new[] { false, true })
+            {
+                dm.UsePermanentConnection = permanent;
+                if (permanent) Assert.Equal(0, dm.Connect());
+                DbDataReader reader;
+                Assert.Equal(0, dm.ExecuteReader("SELECT generate_series(1,3) AS n", out reader));
+                int sum = 0;
+                while (reader.Read()) sum += Convert.ToInt32(reader[0]);
+                reader.Close();
+                Assert.Equal(6, sum);
+            }
             dm.Close();
+        }
+
+        [Fact]
+        public void ExecuteNonQuery_TakesParametersOfEachProvider()
+        {
+            string t = Table("param");
+            DatabaseManager odbc = Odbc();
+            int n;
+            Assert.Equal(0, odbc.ExecuteNonQuery("CREATE TABLE " + t + " (id int, name varchar(20))", out n));
+            Assert.Equal(0, odbc.ExecuteNonQuery("INSERT INTO " + t + " VALUES (?, ?)", new Dictionary<string, Object> { { "id", 1 }, { "name", null } }, out n));
+            Assert.Equal(1, n);
+            DatabaseManager pg = new DatabaseManager { DbType = DatabaseType.POSTGRESQL };
+            Assert.Equal(0, pg.ExecuteNonQuery("INSERT INTO " + t + " VALUES (@id, @name)", new Dictionary<string, Object> { { "id", 2 }, { "name", "lee" } }, out n));
+            Assert.Equal(1, n);
+            DataSet ds;
+            Assert.Equal(0, odbc.ExecuteReader("SELECT name FROM " + t + " ORDER BY id", out ds));
+            Assert.Equal(DBNull.Value, ds.Tables[0].Rows[0]["name"]);
+            Assert.Equal("lee", ds.Tables[0].Rows[1]["name"]);
         }
 
         [Fact]
@@ -135,6 +156,11 @@ namespace RENSANEX.Tests
             dm.BeginTransaction();
             Assert.Equal(0, dm.ExecuteNonQuery("INSERT INTO " + t + " VALUES (1)", out n));
             Assert.Equal(0, dm.ExecuteNonQuery(new[] { "INSERT INTO " + t + " VALUES (2)" }));
+            Assert.Equal(2, Count(dm, t));
+            DbDataReader reader;
+            Assert.Equal(0, dm.ExecuteReader("SELECT id FROM " + t, out reader));
+            Assert.True(reader.Read());
+            reader.Close();
             dm.Rollback();
             Assert.Equal(0, Count(dm, t));
             dm.BeginTransaction();
@@ -151,8 +177,11 @@ namespace RENSANEX.Tests
             DatabaseManager dm = Odbc();
             dm.SubConnectionString = OdbcPg2;
             Assert.Equal(0, dm.ExecuteNonQuery(new[] { "CREATE TABLE " + t + " (id int)", "INSERT INTO " + t + " VALUES (7)" }));
-            Assert.Equal(1, Count(Odbc(OdbcPg2), t));
-            Assert.Equal(1, Count(Odbc(), t));
+            Assert.Equal(-91, dm.ExecuteNonQuery(new[] { "INSERT INTO " + t + " VALUES (8)", "INSERT INTO no_such_table VALUES (1)" }));
+            int n;
+            Assert.Equal(0, dm.ExecuteNonQuery("INSERT INTO " + t + " VALUES (?)", new Dictionary<string, Object> { { "id", 9 } }, out n));
+            Assert.Equal(2, Count(Odbc(OdbcPg2), t));
+            Assert.Equal(2, Count(Odbc(), t));
         }
 
         [Fact]

@@ -26,6 +26,7 @@ namespace RENSANEX.Database.Management
         public int ExecuteReader(string szQuery, out DbDataReader dbReader)
         {
             DbCommand dbCmd = null;  // DbCommand
+            dbReader = null;
 
             // The lock spans connecting, running and closing, so calls on one instance run one at
             // a time. Exit sits in the finally block, so every return path releases it.
@@ -57,12 +58,13 @@ namespace RENSANEX.Database.Management
                 }
 
                 dbCmd = _DbCon.CreateCommand();
+                if (_dbTransaction != null) dbCmd.Transaction = _dbTransaction;
                 dbCmd.CommandTimeout = DbCommandTimeout;
                 dbCmd.CommandText = szQuery;
                 
-                // After this returns, the finally block still disposes the command and, when the
-                // connection is not permanent, closes the connection.
-                dbReader = dbCmd.ExecuteReader();
+                // After this returns, the finally block still disposes the command. When the
+                // connection is not permanent, the reader owns it and closes it when it is closed.
+                dbReader = UsePermanentConnection ? dbCmd.ExecuteReader() : dbCmd.ExecuteReader(CommandBehavior.CloseConnection);
                 return 0; //Success
             }
             catch (Exception ex)
@@ -81,7 +83,7 @@ namespace RENSANEX.Database.Management
                 try
                 {
                     if (dbCmd != null) dbCmd.Dispose();
-                    if (UsePermanentConnection == false) Close();
+                    if (UsePermanentConnection == false && dbReader == null) Close();
                 }
                 catch (Exception e)
                 {
@@ -125,6 +127,7 @@ namespace RENSANEX.Database.Management
                 }
 
                 dbCmd = _DbCon.CreateCommand();
+                if (_dbTransaction != null) dbCmd.Transaction = _dbTransaction;
                 dbCmd.CommandTimeout = DbCommandTimeout;
                 dbCmd.CommandText = szQuery;
 
@@ -394,6 +397,7 @@ namespace RENSANEX.Database.Management
         public int ExecuteNonQuery(string[] arQuery, bool UseTransaction)
         {
             DbCommand dbCmd = null;
+            bool bSuccess = false;
             try {
                 System.Threading.Monitor.Enter(_SyncExecute);
                 //< Excute >
@@ -448,6 +452,7 @@ namespace RENSANEX.Database.Management
                     //< Transaction End >
                     if (UseTransaction) dbCmd.Transaction.Commit();
                 }
+                bSuccess = true;
                 return 0; //Success
             }
             catch (Exception ex)
@@ -476,11 +481,10 @@ namespace RENSANEX.Database.Management
                 finally
                 {
                     System.Threading.Monitor.Exit(_SyncExecute);
-                    // Mirroring to the secondary database runs after the lock is released. It runs
-                    // whatever the primary result was, including after an early return of -1. Each
-                    // line goes in its own transaction. Blank lines return 1 there, and every
-                    // result is ignored.
-                    if (!String.IsNullOrEmpty(SubConnectionString))
+                    // Mirroring to the secondary database runs after the lock is released, and only
+                    // when the primary batch succeeded. Each line goes in its own transaction.
+                    // Blank lines return 1 there, and every result is ignored.
+                    if (bSuccess && !String.IsNullOrEmpty(SubConnectionString))
                     {
                         int nRows;
                         foreach (string line in arQuery)
@@ -605,6 +609,7 @@ namespace RENSANEX.Database.Management
         public int ExecuteNonQuery(string szQuery, Dictionary<string, Object> dicParam, out int nRows, bool UseTransaction)
         {
             DbCommand dbCmd = null;
+            bool bSuccess = false;
 
             try
             {
@@ -637,10 +642,9 @@ namespace RENSANEX.Database.Management
                 }
                 else dbCmd.Transaction = _dbTransaction;
 
-                // Each pair becomes a SqlParameter whatever the provider is. A null dicParam
+                // Each pair becomes a parameter of the provider's own type. A null dicParam
                 // throws here and ends as -91, after the transaction is rolled back.
-                foreach (KeyValuePair<string, Object> pair in dicParam)
-                    dbCmd.Parameters.Add(new SqlParameter(pair.Key , pair.Value));
+                AddParameters(dbCmd, dicParam);
                 dbCmd.CommandTimeout = DbCommandTimeout;
                 dbCmd.CommandText = szQuery;
                 nRows = dbCmd.ExecuteNonQuery();
@@ -649,6 +653,7 @@ namespace RENSANEX.Database.Management
                 {
                     if (UseTransaction) dbCmd.Transaction.Commit();
                 }
+                bSuccess = true;
                 return 0; //Success
             }
             catch (Exception ex)
@@ -670,9 +675,9 @@ namespace RENSANEX.Database.Management
                 if (UsePermanentConnection == false) Close();
                 System.Threading.Monitor.Exit(_SyncExecute);
                 int nRows_Sub;
-                // The mirror receives only the query text, without the parameters in dicParam. It
-                // runs whatever result the primary call had.
-                ExecuteNonQuery_Sub(szQuery, out nRows_Sub);
+                // The mirror receives the query text with the parameters in dicParam, and runs
+                // only when the primary call succeeded.
+                if (bSuccess) ExecuteNonQuery_Sub(szQuery, out nRows_Sub, dicParam);
             }
         }
         
@@ -683,7 +688,7 @@ namespace RENSANEX.Database.Management
         /// <param name="szQuery">실행할 QUERY</param>
         /// <param name="nRows">영향받은 ROWS</param>
         /// <returns></returns>
-        public int ExecuteNonQuery_Sub(string szQuery, out int nRows)
+        public int ExecuteNonQuery_Sub(string szQuery, out int nRows, Dictionary<string, Object> dicParam = null)
         {
             DbCommand dbCmd = null;  // DbCommand
             //< Parameter Check >
@@ -719,6 +724,7 @@ namespace RENSANEX.Database.Management
                 // Each mirrored statement commits on its own, independently of the primary
                 // transaction. A failure here does not undo anything on the primary database.
                 dbCmd.Transaction = _dbSubCon.BeginTransaction();
+                if (dicParam != null) AddParameters(dbCmd, dicParam);
 
                 dbCmd.CommandTimeout = DbCommandTimeout;
                 dbCmd.CommandText = szQuery;
@@ -749,6 +755,20 @@ namespace RENSANEX.Database.Management
                 }
 
                 System.Threading.Monitor.Exit(_SyncExecute);
+            }
+        }
+
+        /// <summary>
+        /// 파라미터 목록을 Command의 Provider 고유 파라미터로 추가 (null은 DBNull)
+        /// </summary>
+        private static void AddParameters(DbCommand dbCmd, Dictionary<string, Object> dicParam)
+        {
+            foreach (KeyValuePair<string, Object> pair in dicParam)
+            {
+                DbParameter param = dbCmd.CreateParameter();
+                param.ParameterName = pair.Key;
+                param.Value = pair.Value ?? DBNull.Value;
+                dbCmd.Parameters.Add(param);
             }
         }
     }
