@@ -58,6 +58,10 @@ namespace RENSANEX.Tests
             Assert.Contains("nosuch", cp.LastErrorMessage);
             Assert.Equal(-3, cp.ExecuteCommadLine("formatcol AMOUNT NoFormat", dt, out result));
             Assert.Equal(-91, cp.ExecuteCommadLine("selndel \"CODE ==\"", dt, out result));
+            Assert.Equal(-91, cp.ExecuteCommadLine("chkdtcol CODE", dt, out result));
+            Assert.Equal(-91, cp.ExecuteCommadLine("repvalcol CODE", dt, out result));
+            Assert.Equal(3, dt.Rows.Count);
+            Assert.Equal("A1", dt.Rows[0]["CODE"]);
         }
 
         [Fact]

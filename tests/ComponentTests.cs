@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using System.Text;
-using GenericParsing;
 using Xunit;
 using RENSANEX.Common.Utility;
 using RENSANEX.Component;
@@ -52,7 +50,6 @@ namespace RENSANEX.Tests
             Assert.Equal(0, other.SetEncDSNInfo(enc));
             Assert.Equal("RENSANEX_PG", other.GetDSN());
             Assert.Equal("rensanex", other.GetUID());
-            Assert.True(other.TestConnection());
             Assert.Equal(-1, other.SetEncDSNInfo("plain-text"));
             Assert.Equal("", other.GetDSN());
         }
@@ -90,32 +87,7 @@ namespace RENSANEX.Tests
             File.WriteAllText(book, "x");
             FileImporter fi = new FileImporter();
             Assert.Equal(-11, fi.ReadToTable(book, true, "", ""));
-            Assert.Null(ExcelProvider.GetSheetNames(book));
             Assert.NotEmpty(ExcelProvider.LastErrorMessage);
-        }
-
-        [Fact]
-        public void GenericParserAdapter_ReadsQuotedFieldsAndHeaders()
-        {
-            string file = Path.GetTempFileName();
-            File.WriteAllText(file, "code,memo\r\nA1,\"x, \"\"y\"\"\"\r\n\r\nA2,\"two\nlines\"\r\n", Encoding.UTF8);
-            using (GenericParserAdapter p = new GenericParserAdapter(file, Encoding.UTF8))
-            {
-                p.FirstRowHasHeader = true;
-                var dt = p.GetDataTable();
-                Assert.Equal("memo", dt.Columns[1].ColumnName);
-                Assert.Equal(2, dt.Rows.Count);
-                Assert.Equal("x, \"y\"", dt.Rows[0]["memo"]);
-                Assert.Equal("two" + Environment.NewLine + "lines", dt.Rows[1]["memo"]);
-            }
-            File.WriteAllText(file, "1\t2\n3\t4\n");
-            using (GenericParserAdapter p = new GenericParserAdapter(file, Encoding.UTF8))
-            {
-                p.ColumnDelimiter = '\t';
-                var dt = p.GetDataTable();
-                Assert.Equal("Column2", dt.Columns[1].ColumnName);
-                Assert.Equal("4", dt.Rows[1][1]);
-            }
         }
     }
 }

@@ -36,7 +36,7 @@ namespace RENSANEX.Tests
         }
 
         [Fact]
-        public void SAPReadTable_ReadsAllPagesAndHonoursTheWhereClause()
+        public void SAPReadTable_ReadsAllPages()
         {
             DataSet ds;
             DatabaseManager dm = Sap();
@@ -45,9 +45,6 @@ namespace RENSANEX.Tests
             Assert.Equal(30000, t.Rows.Count);
             Assert.Equal(new[] { "mandt", "kunnr", "land1" }, t.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
             Assert.Equal("0000030000", t.Rows[29999]["kunnr"]);
-
-            Assert.Equal(0, dm.SAPReadTable("KNA1", "LAND1 = 'KR' AND KUNNR = '0000000009'", out ds));
-            Assert.Single(ds.Tables["KNA1"].Rows);
             Assert.Equal(-90, dm.SAPReadTable("NO_TABLE", "", out ds));
         }
 

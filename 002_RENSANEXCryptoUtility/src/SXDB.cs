@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 
-
 namespace RENSANEX.Crypto.Utility
 {
 	/// <summary>

@@ -1,17 +1,23 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.Specialized;
 
 namespace RENSANEX.Common.Data
 {
     /// <summary>
     /// String-keyed dictionary of objects that keeps the order in which keys were added
-    /// (SQL column lists are built from Keys). A missing key reads as null.
+    /// (SQL column lists are built from Keys). Reading a missing key throws KeyNotFoundException;
+    /// this[key, objDefault] and ValueString answer for it instead.
     /// </summary>
     public class GeneralDictionary : OrderedDictionary
     {
         public object this[string key]
         {
-            get { return base[key]; }
+            get
+            {
+                if (!Contains(key)) throw new KeyNotFoundException(key);
+                return base[key];
+            }
             set { base[key] = value; }
         }
 
@@ -33,7 +39,7 @@ namespace RENSANEX.Common.Data
         /// </summary>
         public string ValueString(string key)
         {
-            object value = this[key];
+            object value = this[key, null];
             return value == null ? string.Empty : value.ToString();
         }
     }

@@ -13,8 +13,6 @@ namespace RENSANEX.Common.Profile
     {
         public Ini(string fileName) : base(fileName) { }
 
-        public Ini(Ini ini) : base(ini) { }
-
         public override string GetValue(string section, string entry, string defaultValue)
         {
             VerifyName();

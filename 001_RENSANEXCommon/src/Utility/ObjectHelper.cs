@@ -13,8 +13,8 @@ namespace RENSANEX.Common.Utility
 	public class ObjectHelper
 	{
 		/// <summary>
-		/// An unknown ProgID makes CreateObject throw. That failure, like
-		/// any other, is only traced, and null is returned.
+		/// An unknown ProgID makes CreateObject throw. That failure, like any other, is only traced,
+		/// and null is returned.
 		/// </summary>
 		public static object CreateComObject(string szProgId)
 		{
