@@ -20,7 +20,7 @@ namespace RENSANEX.Tests
         public void DBGateway_RunsStatementsAndReadsTheResult()
         {
             DBGateway gw = Gateway();
-            string t = "gw_" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string t = DatabaseTests.Table("gw");
             Assert.True(gw.TestConnection());
             Assert.Equal(0, gw.ExecuteNonQuery("CREATE TABLE " + t + " (code varchar(10), memo varchar(40))"));
             Assert.Equal(0, gw.ExecuteNonQuery("INSERT INTO " + t + " VALUES ('A1', 'say \"hi\" <b>&</b>'), ('A2', 'plain')"));

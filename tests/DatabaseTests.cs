@@ -31,7 +31,7 @@ namespace RENSANEX.Tests
             return new DatabaseManager { DbType = DatabaseType.ODBC, ConnectionString = connectionString };
         }
 
-        static string Table(string prefix)
+        internal static string Table(string prefix)
         {
             return prefix + "_" + Guid.NewGuid().ToString("N").Substring(0, 8);
         }

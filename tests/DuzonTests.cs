@@ -16,7 +16,7 @@ namespace RENSANEX.Tests
         {
             DatabaseManager dm = new DatabaseManager { DbType = DatabaseType.DZ_SDB, ConnectionString = DatabaseTests.OdbcPg, DbColumnNameType = ColumnNameType.UPPER };
             Assert.True(dm.TestConnection(), dm.LastErrorMessage);
-            string t = "dz_" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string t = DatabaseTests.Table("dz");
             int n;
             Assert.Equal(0, dm.ExecuteNonQuery(new[] { "CREATE TABLE " + t + " (cd varchar(5))", "INSERT INTO " + t + " VALUES ('A'), ('B')" }));
             Assert.Equal(0, dm.ExecuteNonQuery("DELETE FROM " + t + " WHERE cd = 'A'", out n));
