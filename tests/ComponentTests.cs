@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using Newtonsoft.Json.Linq;
 using Xunit;
 using RENSANEX.Common.Utility;
 using RENSANEX.Component;
@@ -23,7 +26,7 @@ namespace RENSANEX.Tests
             string t = DatabaseTests.Table("gw");
             Assert.True(gw.TestConnection());
             Assert.Equal(0, gw.ExecuteNonQuery("CREATE TABLE " + t + " (code varchar(10), memo varchar(40))"));
-            Assert.Equal(0, gw.ExecuteNonQuery("INSERT INTO " + t + " VALUES ('A1', 'say \"hi\" <b>&</b>'), ('A2', 'plain')"));
+            Assert.Equal(0, gw.ExecuteNonQuery("INSERT INTO " + t + " VALUES ('A1', 'say \"hi\" \\ <b>&</b>'), ('A2', 'plain')"));
             Assert.Equal(2, gw.ExecuteReader("SELECT * FROM " + t + " ORDER BY code"));
             Assert.Equal(2, gw.RTableRowCount());
             Assert.Equal(2, gw.RTableColCount());
@@ -31,14 +34,17 @@ namespace RENSANEX.Tests
             Assert.Equal("plain", gw.RTableData(1, "MEMO"));
             Assert.Equal("A2", gw.RTableData2(1, 0));
 
-            string json = gw.RTableToNexacroData("json", "ds", "string", 10);
-            Assert.StartsWith("\"ds\": [", json);
-            Assert.Contains("title:'MEMO',fieldname:'string',width:10,", json);
-            Assert.Contains("\"A1\",\"say hi <b>&</b>\"", json);
+            JArray json = (JArray)JObject.Parse(gw.RTableToNexacroData("json", "ds", "string", 10))["ds"];
+            Assert.Equal(3, json.Count);
+            Assert.Equal("MEMO", json[0][1]["title"]);
+            Assert.Equal(10, json[0][1]["width"]);
+            Assert.Equal("say \"hi\" \\ <b>&</b>", json[1][1]);
             string xml = gw.RTableToNexacroData("XML", "ds", "string", 10);
-            Assert.Contains("<MEMO>say &quot;hi&quot; &lt;b&gt;&amp;&lt;/b&gt;</MEMO>", xml);
+            Assert.Contains("<MEMO>say &quot;hi&quot; \\ &lt;b&gt;&amp;&lt;/b&gt;</MEMO>", xml);
             Assert.EndsWith("</ds>", xml);
             Assert.Equal("", gw.RTableToNexacroData("csv", "ds", "string", 10));
+            Assert.Equal(1, gw.ExecuteReader("SELECT memo AS \"my memo\" FROM " + t + " WHERE code = 'A2'"));
+            Assert.Equal("plain", XDocument.Parse(gw.RTableToNexacroData("xml", "ds", "string", 10)).Descendants("MY_x0020_MEMO").Single().Value);
         }
 
         [Fact]
@@ -52,6 +58,20 @@ namespace RENSANEX.Tests
             Assert.Equal("rensanex", other.GetUID());
             Assert.Equal(-1, other.SetEncDSNInfo("plain-text"));
             Assert.Equal("", other.GetDSN());
+            Assert.Equal(-1, other.SetEncDSNInfo("RENSANEX_PG;rensanex;rensanex;"));
+        }
+
+        [Fact]
+        public void Components_AreNotMarkedSafeForUntrustedScripts()
+        {
+            Guid iid = Guid.Empty;
+            foreach (IObjectSafety control in new IObjectSafety[] { new DBGateway(), new FileImporter() })
+            {
+                int supported, enabled;
+                Assert.Equal(0, control.GetInterfaceSafetyOptions(ref iid, out supported, out enabled));
+                Assert.Equal(0, enabled);
+                Assert.NotEqual(0, control.SetInterfaceSafetyOptions(ref iid, 3, 3));
+            }
         }
 
         [Fact]

@@ -43,7 +43,7 @@ internal sealed class SettingsCipher
     /// SeedX 암호화
     /// </summary>
     /// <returns>
-    /// 암호화된 문자열. 만일 암호화에 실패하는 경우 원래 문자열을 그대로 리턴
+    /// 암호화된 문자열. 만일 암호화에 실패하는 경우 빈 문자열을 리턴
     /// </returns>
     public string Encrypt(string value)
     {
@@ -54,7 +54,7 @@ internal sealed class SettingsCipher
         catch (Exception ex)
         {
             System.Diagnostics.Trace.WriteLine(ex.ToString());
-            return value;
+            return string.Empty;
         }
     }
 
@@ -62,7 +62,7 @@ internal sealed class SettingsCipher
     /// SeedX 암호화 문자열 복호화
     /// </summary>
     /// <returns>
-    /// 복호화된 문자코드. 만일 복호화에 실패하는 경우 원래 문자열을 그대로 리턴
+    /// 복호화된 문자코드. 만일 복호화에 실패하는 경우 빈 문자열을 리턴
     /// </returns>
     public string Decrypt(string value)
     {  
@@ -73,7 +73,7 @@ internal sealed class SettingsCipher
         catch (Exception ex)
         {
             System.Diagnostics.Trace.WriteLine(ex.ToString());
-            return value;
+            return string.Empty;
         }
     }
 

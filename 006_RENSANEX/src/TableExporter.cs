@@ -1,6 +1,8 @@
 using System;
 using System.Data;
 using System.Collections;
+using System.Xml;
+using Newtonsoft.Json;
 
 /// <summary>
 /// Data영역을 문자열로 변환 리턴 하는 클래스
@@ -17,14 +19,15 @@ internal sealed class TableExporter
         {
             System.Text.StringBuilder OutputData = new System.Text.StringBuilder();
             ArrayList ColumnInfo = new ArrayList(); //Column
-            OutputData.AppendLine(string.Format("\t\"{0}\": [ ", tableName));
+            // { "id": [ [헤더 객체들], [행 값들], ... ] }
+            OutputData.AppendLine(string.Format("{{\t\"{0}\": [ ", EscapeCsv(tableName)));
 
             for (int i = 0; i < dt.Columns.Count; i++)
             {
-                ColumnInfo.Add(string.Format("title:'{0}',fieldname:'{1}',width:{2},", dt.Columns[i].ColumnName, ColumnMark, iFont));
+                ColumnInfo.Add(string.Format("{{\"title\":\"{0}\",\"fieldname\":\"{1}\",\"width\":{2}}}", EscapeCsv(dt.Columns[i].ColumnName), EscapeCsv(ColumnMark), iFont));
             }
 
-            OutputData.AppendLine(JoinRow(ColumnInfo));
+            OutputData.Append("[" + JoinRow(ColumnInfo) + "]");
             foreach (DataRow dr in dt.Rows)
             {
                 ColumnInfo.Clear();
@@ -33,8 +36,11 @@ internal sealed class TableExporter
                     ColumnInfo.Add(string.Format("\"{0}\"", TableExporter.EscapeCsv(dr[i].ToString())));
                 }
 
-                OutputData.AppendLine(JoinRow(ColumnInfo));
+                OutputData.AppendLine(",");
+                OutputData.Append("[" + JoinRow(ColumnInfo) + "]");
             }
+            OutputData.AppendLine();
+            OutputData.Append("] }");
 
             return OutputData.ToString().Trim();
         }
@@ -60,7 +66,7 @@ internal sealed class TableExporter
                 OutputData.AppendLine("\t\t<Row>");
                 for (int i = 0; i < dt.Columns.Count; i++)
                 {
-                    OutputData.AppendLine(string.Format("\t\t<{0}>{1}</{0}>", EscapeMarkup(dt.Columns[i].ColumnName), EscapeMarkup(dr[i].ToString())));
+                    OutputData.AppendLine(string.Format("\t\t<{0}>{1}</{0}>", XmlConvert.EncodeLocalName(dt.Columns[i].ColumnName), EscapeMarkup(dr[i].ToString())));
                 }
                 OutputData.AppendLine("\t\t</Row>");
             }
@@ -109,13 +115,14 @@ internal sealed class TableExporter
     }
 
     /// <summary>
-    /// Double Quotation(")을 없앤다.
+    /// JSON 문자열 값으로 이스케이프한다. (", \, 제어문자)
     /// </summary>
     public static string EscapeCsv(string Disvalue)
     {
         if (string.IsNullOrEmpty(Disvalue))
             return string.Empty;
-        return Disvalue.Replace("\"", "");
+        string quoted = JsonConvert.ToString(Disvalue);
+        return quoted.Substring(1, quoted.Length - 2);
     }
 
     /// <summary>

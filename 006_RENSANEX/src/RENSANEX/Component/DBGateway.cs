@@ -18,8 +18,9 @@ namespace RENSANEX.Component
             const int INTERFACESAFE_FOR_UNTRUSTED_CALLER = 0x00000001;
             const int INTERFACESAFE_FOR_UNTRUSTED_DATA = 0x00000002;
 
-            pdwSupportedOptions = INTERFACESAFE_FOR_UNTRUSTED_CALLER |  INTERFACESAFE_FOR_UNTRUSTED_DATA;
-            pdwEnabledOptions = INTERFACESAFE_FOR_UNTRUSTED_CALLER | INTERFACESAFE_FOR_UNTRUSTED_DATA;
+            // Neither option is offered: the control runs any SQL text with the stored credentials.
+            pdwSupportedOptions = 0;
+            pdwEnabledOptions = 0;
 
             #endregion
             return 0;
@@ -27,7 +28,8 @@ namespace RENSANEX.Component
 
         int IObjectSafety.SetInterfaceSafetyOptions(ref Guid riid, int dwOptionSetMask, int dwEnabledOptions)
         {
-            return 0;
+            // E_FAIL when a host asks to turn on INTERFACESAFE_FOR_UNTRUSTED_CALLER or _DATA.
+            return (dwOptionSetMask & dwEnabledOptions) == 0 ? 0 : unchecked((int)0x80004005);
         }
 
         #region Private Variables Methods

@@ -113,7 +113,8 @@ namespace RENSANEX.Component
                 string szSheetName = row["TABLE_NAME"].ToString();
                 szSheetName = szSheetName.Remove(szSheetName.Length - 1);
 
-                if (dMng.ExecuteReader(string.Format(@"SELECT * FROM [{0}]", szSheetName), out ds) < 0)
+                // The query names the sheet as the driver lists it, with its '$' and any quotes.
+                if (dMng.ExecuteReader(string.Format(@"SELECT * FROM [{0}]", row["TABLE_NAME"]), out ds) < 0)
                 {
                     m_szLastMessage = dMng.LastErrorMessage;
                     return null;

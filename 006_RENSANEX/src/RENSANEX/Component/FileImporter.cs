@@ -24,15 +24,16 @@ namespace RENSANEX.Component
 
 		int IObjectSafety.GetInterfaceSafetyOptions(ref Guid riid, out int pdwSupportedOptions, out int pdwEnabledOptions)
 		{
-			// INTERFACESAFE_FOR_UNTRUSTED_CALLER | INTERFACESAFE_FOR_UNTRUSTED_DATA
-			pdwSupportedOptions = 3;
-			pdwEnabledOptions = 3;
+			// Not safe for untrusted callers or data: the control reads any local file it is given.
+			pdwSupportedOptions = 0;
+			pdwEnabledOptions = 0;
 			return 0;
 		}
 
 		int IObjectSafety.SetInterfaceSafetyOptions(ref Guid riid, int dwOptionSetMask, int dwEnabledOptions)
 		{
-			return 0;
+			// E_FAIL when a host asks to turn on a safety option.
+			return (dwOptionSetMask & dwEnabledOptions) == 0 ? 0 : unchecked((int)0x80004005);
 		}
 		#endregion
 
@@ -79,9 +80,10 @@ namespace RENSANEX.Component
 				if(ext.ToLower().Equals(StringLookup.LoadString(1852178283)) || ext.ToLower().Equals(StringLookup.LoadString(1852178276))) 
 				{
 					bool ibExcelParseError = false;
+					FileImporterForm table = null;
 					try 
 					{
-						FileImporterForm table = new FileImporterForm();
+						table = new FileImporterForm();
 						AxIAGridBizLib.AxIAGridBiz axIAG = table.axIAG;
 						String connectionString = StringLookup.LoadString(1852178288) + FilePathName + StringLookup.LoadString(1852178048) + SheetName;
 						if(axIAG.OpenFile(connectionString) == 0) 
@@ -166,6 +168,10 @@ namespace RENSANEX.Component
 							sheetNames.Clear();
 							sheetNames = null;
 						}
+					}
+					finally
+					{
+						if (null != table) table.Dispose();
 					}
 
 					if (false == ibExcelParseError) 
