@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
@@ -65,6 +66,25 @@ namespace RENSANEX.Tests
         }
 
         [Fact]
+        public void CommandProcessor_ChecksRowsNotYetAcceptedAndEncodesByCodePage()
+        {
+            CommandProcessor cp = new CommandProcessor();
+            DataTable dt = Accounts();
+            dt.Rows.Add("A4", "x");
+            object result;
+            Assert.Equal(0, cp.ExecuteCommadLine("chknumcol AMOUNT", dt, out result));
+            Assert.Equal(2, dt.Rows.Count);
+            dt.Rows.Add("A5", "2024-01-05");
+            dt.Rows.Add("A6", "2024-1");
+            Assert.Equal(0, cp.ExecuteCommadLine("chkdtcol AMOUNT 8 8", dt, out result));
+            Assert.Single(dt.Rows);
+            Assert.Equal("20240105", dt.Rows[0]["AMOUNT"]);
+            dt.Rows[0]["CODE"] = "é";
+            Assert.Equal(0, cp.ExecuteCommadLine("encodevalcol 65001 28591 CODE", dt, out result));
+            Assert.Equal("Ã©", dt.Rows[0]["CODE"]);
+        }
+
+        [Fact]
         public void DataHelper_GeneratesUpsertScriptsInBothStyles()
         {
             GeneralDictionary map = new GeneralDictionary();
@@ -82,6 +102,33 @@ namespace RENSANEX.Tests
             Assert.Contains("WITH UPSERT AS ( UPDATE acct SET acct_cd = 'A2', amt = 'abc' WHERE acct_cd = 'A2'", sql);
             Assert.Contains("INSERT INTO acct ( acct_cd, amt ) SELECT 'A2', 'abc'", sql);
             Assert.Equal(-3, DataHelper.DataTable_GenerateSqlInsertUpdates(Accounts(), "acct", null, new[] { "NOKEY" }, "MSSQL", out sql));
+
+            // Brackets in values stay; only the identifiers lose theirs.
+            dt = Accounts();
+            dt.Rows[1]["AMOUNT"] = "[x]";
+            ArrayList cols = new ArrayList { "CODE", "AMOUNT" }, key = new ArrayList { "CODE" };
+            Assert.Contains("VALUES('A2', '[x]');", DataHelper.GenerateSqlInserts(cols, dt, "acct"));
+            Assert.Contains("UPDATE acct SET CODE = 'A2', AMOUNT = '[x]' WHERE CODE = 'A2';", DataHelper.GenerateSqlUpdates(cols, key, dt, "acct"));
+            Assert.Contains("DELETE FROM acct WHERE AMOUNT = '[x]';", DataHelper.GenerateSqlDeletes(new ArrayList { "AMOUNT" }, dt, "acct"));
+            Assert.Contains("AMOUNT = '[x]' WHERE CODE = 'A2'", DataHelper.GenerateSqlInsertUpdates(cols, key, dt, "acct"));
+            GeneralDictionary update = new GeneralDictionary();
+            update["AMOUNT"] = "AMOUNT";
+            string[] arSql;
+            Assert.Equal(0, DataHelper.DataTable_GenerateSqlInsertUpdates(dt, "acct", null, update, new[] { "CODE" }, 10, "POSTGRESQL", out arSql));
+            Assert.Contains("UPDATE acct SET AMOUNT = '[x]' WHERE CODE = 'A2'", arSql[0]);
+        }
+
+        [Fact]
+        public void DataHelper_JoinsTablesOfTheSameName()
+        {
+            DataTable left = new DataTable("Table");
+            left.Columns.Add("K");
+            left.Columns.Add("V");
+            left.Rows.Add("1", "a");
+            DataTable right = left.Clone();
+            right.Rows.Add("1", "y");
+            DataTable joined = DataHelper.DataTableJoin(left, right, new[] { left.Columns["K"] }, new[] { right.Columns["K"] }, false, false);
+            Assert.Equal("y", joined.Rows[0]["V_2"]);
         }
 
         [Fact]

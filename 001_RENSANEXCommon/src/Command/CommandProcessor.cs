@@ -182,7 +182,7 @@ namespace RENSANEX.Common.Command
             DataTable dt = (DataTable)gdParams["p0"];
             string szColName = (string)gdParams["p1"];
             string szValue;
-            foreach (DataRow dr in dt.Rows)
+            foreach (DataRow dr in dt.Select())
             {
                 szValue = dr[szColName].ToString().Trim();
                 if (dr[szColName] != DBNull.Value)
@@ -197,9 +197,9 @@ namespace RENSANEX.Common.Command
                         dr[szColName] = szValue;   // remove ',' and trim.
                         if (!(Validation.IsDecimal(szValue)))
                         {
-                            // Deleted rows stay in Rows until AcceptChanges, so the foreach keeps
-                            // walking the same collection. The RowState check avoids deleting a
-                            // row twice.
+                            // The loop walks a copy of the rows (Select), because deleting a row
+                            // that was added and not yet accepted removes it from Rows at once. The
+                            // RowState check avoids deleting a row twice.
                             if (dr.RowState != DataRowState.Deleted) dr.Delete();
                         }
                     }
@@ -225,7 +225,7 @@ namespace RENSANEX.Common.Command
             int nMinDigit = Convert.ToInt32(szMinDigit);
             int nMaxDigit = Convert.ToInt32(szMaxDigit);
             string szValue;
-            foreach (DataRow dr in dt.Rows)
+            foreach (DataRow dr in dt.Select())
             {
                 szValue = dr[szColName].ToString().Trim();
                 if (dr[szColName] != DBNull.Value)
@@ -590,10 +590,10 @@ namespace RENSANEX.Common.Command
             string szColList = (string)gdParams["p3"];
             string[] saColumns = szColList.Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
             Encoding srcEncoding;
-            if (Validation.IsNumeric(szSrcCharSetName, 1, 5)) srcEncoding = Encoding.GetEncoding(Convert.ToInt16(szSrcCharSetName));
+            if (Validation.IsNumeric(szSrcCharSetName, 1, 5)) srcEncoding = Encoding.GetEncoding(Convert.ToInt32(szSrcCharSetName));
             else srcEncoding = Encoding.GetEncoding(szSrcCharSetName);
             Encoding tarEncoding;
-            if (Validation.IsNumeric(szTarCharSetName, 1, 5)) tarEncoding = Encoding.GetEncoding(Convert.ToInt16(szTarCharSetName));
+            if (Validation.IsNumeric(szTarCharSetName, 1, 5)) tarEncoding = Encoding.GetEncoding(Convert.ToInt32(szTarCharSetName));
             else tarEncoding = Encoding.GetEncoding(szTarCharSetName);
             foreach (DataRow dr in dt.Rows)
             {

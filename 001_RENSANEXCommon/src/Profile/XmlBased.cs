@@ -69,15 +69,15 @@ namespace RENSANEX.Common.Profile
             catch (IOException ex) when ((ex.HResult & 0xFFFF) == 32)
             {
                 // Retries only on the locked-file error code, and only while the file still
-                // exists.
+                // exists; otherwise the error reaches the caller.
                 if (File.Exists(Name))
                 {
                     System.Threading.Thread.Sleep(1000);
                     // Counting from zero gives up to 11 more attempts, one second apart. If all
-                    // fail, the save is abandoned without an exception and the log line below is
-                    // still written.
+                    // fail, the last error reaches the caller and no log line is written.
                     Save(doc, section, entry, value, 0);
                 }
+                else throw;
             }
 
             // Log Write
@@ -106,6 +106,7 @@ namespace RENSANEX.Common.Profile
                     System.Threading.Thread.Sleep(1000);
                     Save(doc, section, entry, value, nCnt + 1);
                 }
+                else throw;
             }
         }
 

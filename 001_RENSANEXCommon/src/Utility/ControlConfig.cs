@@ -72,8 +72,9 @@ namespace RENSANEX.Common.Utility
         public static string GetValue(string sSection, string sKey, string sDefualt)
         {
             // Lazy start keeps the user id set earlier, or the empty one if Initialize(string) was
-            // never called.
+            // never called. When the INI cannot be opened, sDefualt is returned.
             if (_profile == null) Initialize();
+            if (_profile == null) return sDefualt;
 
             // An empty or null section gives an empty string, not sDefualt.
             if (String.IsNullOrEmpty(sSection)) return String.Empty;
@@ -85,6 +86,7 @@ namespace RENSANEX.Common.Utility
         public static void SetValue(string sSection, string sKey, string sValue)
         {
             if (_profile == null) Initialize();
+            if (_profile == null) return;
             _profile.SetValue(sSection, sKey, sValue);
         }
 

@@ -31,8 +31,11 @@ namespace RENSANEX.Common.Utility
 
             using (DataSet pDs = new DataSet())
             {
-                // Copy into Ds
-                pDs.Tables.AddRange(new DataTable[] { left.Copy(), right.Copy() });
+                // Copy into Ds. The right copy gets its own name, as a DataSet cannot hold two
+                // tables of one name.
+                DataTable rightCopy = right.Copy();
+                rightCopy.TableName = left.TableName + "_right";
+                pDs.Tables.AddRange(new DataTable[] { left.Copy(), rightCopy });
 
                 // Define relation fields LEFT
                 DataColumn[] leftFields = new DataColumn[leftCols.Length];
@@ -395,7 +398,7 @@ namespace RENSANEX.Common.Utility
                 sbSqlBuilder.AppendLine();
             }
 
-            sTemp = sbSqlBuilder.ToString().Replace("[", "").Replace("]", "");
+            sTemp = RemoveIdentifierBrackets(sbSqlBuilder.ToString());
 
             return sTemp;
         }
@@ -539,7 +542,7 @@ namespace RENSANEX.Common.Utility
                 sbSqlBuilder.AppendLine();
             }
 
-            sTemp = sbSqlBuilder.ToString().Replace("[", "").Replace("]", "");
+            sTemp = RemoveIdentifierBrackets(sbSqlBuilder.ToString());
 
             return sTemp;
 
@@ -590,6 +593,10 @@ namespace RENSANEX.Common.Utility
                                 sbTemp.Append(string.Format("'{0}'", sDT));
                                 break;
 
+                            case "system.byte[]":
+                                sbTemp.Append(string.Format("'{0}'", Convert.ToBase64String((byte[])DataRow[sColName])));
+                                break;
+
                             default:
                                 if (DataRow[sColName] == DBNull.Value)
                                     sbTemp.Append("NULL");
@@ -613,7 +620,7 @@ namespace RENSANEX.Common.Utility
                 sbSqlBuilder.AppendLine();
             }
 
-            sTemp = sbSqlBuilder.ToString().Replace("[", "").Replace("]", "");
+            sTemp = RemoveIdentifierBrackets(sbSqlBuilder.ToString());
 
             return sTemp;
 
@@ -798,7 +805,7 @@ namespace RENSANEX.Common.Utility
 
             }
 
-            return sbSqlBuilder.ToString().Replace("[", "").Replace("]", "");
+            return RemoveIdentifierBrackets(sbSqlBuilder.ToString());
         }
 
         public static string[] GenerateSqlInsertUpdates(ArrayList aryColumns,
@@ -993,11 +1000,11 @@ namespace RENSANEX.Common.Utility
 
                 if(dbType == "POSTGRESQL")
                 {
-                    sbSqlBuilder.Append(string.Format("WITH UPSERT AS ( UPDATE {0} SET {1} WHERE {2} {3} )", sTargetTableName.Replace("[", "").Replace("]", ""), sbDataBuilder2pre.ToString().Replace("[", "").Replace("]", ""), sbWhereBuilder.ToString().Replace("[", "").Replace("]", ""), " returning * "));
+                    sbSqlBuilder.Append(string.Format("WITH UPSERT AS ( UPDATE {0} SET {1} WHERE {2} {3} )", sTargetTableName.Replace("[", "").Replace("]", ""), RemoveIdentifierBrackets(sbDataBuilder2pre.ToString()), RemoveIdentifierBrackets(sbWhereBuilder.ToString()), " returning * "));
                     sbSqlBuilder.AppendLine();
-                    sbSqlBuilder.Append(string.Format("INSERT INTO {0} ( {1} ) SELECT {2} ", sTargetTableName.Replace("[", "").Replace("]", ""), sbHeaderBuilder.ToString().Replace("[", "").Replace("]", ""), sbDataBuilder.ToString().Replace("[", "").Replace("]", "")));
+                    sbSqlBuilder.Append(string.Format("INSERT INTO {0} ( {1} ) SELECT {2} ", sTargetTableName.Replace("[", "").Replace("]", ""), sbHeaderBuilder.ToString().Replace("[", "").Replace("]", ""), RemoveIdentifierBrackets(sbDataBuilder.ToString())));
                     sbSqlBuilder.AppendLine();
-                    sbSqlBuilder.Append(string.Format("WHERE NOT EXISTS( SELECT * FROM {0} WHERE {1});", sTargetTableName.Replace("[", "").Replace("]", ""), sbWhereBuilder.ToString().Replace("[", "").Replace("]", "")));
+                    sbSqlBuilder.Append(string.Format("WHERE NOT EXISTS( SELECT * FROM {0} WHERE {1});", sTargetTableName.Replace("[", "").Replace("]", ""), RemoveIdentifierBrackets(sbWhereBuilder.ToString())));
                 }
                 else
                 {
@@ -1400,6 +1407,21 @@ namespace RENSANEX.Common.Utility
         }
 
         /// <summary>
+        /// 식별자를 감싼 [ ] 를 제거한다. 작은따옴표로 묶인 값 안의 [ ] 는 그대로 둔다.
+        /// </summary>
+        private static string RemoveIdentifierBrackets(string szSql)
+        {
+            StringBuilder sb = new StringBuilder(szSql.Length);
+            bool bInLiteral = false;
+            foreach (char c in szSql)
+            {
+                if (c == '\'') bInLiteral = !bInLiteral;
+                if (bInLiteral || (c != '[' && c != ']')) sb.Append(c);
+            }
+            return sb.ToString();
+        }
+
+        /// <summary>
         /// [DB 저장]
         /// data_Dt table, 복합키, table 명만 원하는 column 명으로 바꿔서 주면 된다.
         /// 복합키를 Dictionary 변수의 "Key" 값으로 설정해서 넘기기 때문에 복합키가 없으면 GenerateSqlInserts 메서드를 사용
@@ -1465,7 +1487,7 @@ namespace RENSANEX.Common.Utility
                     foreach (string szKey in odUpdateColMap.Keys)
                     {
                         szColName = odUpdateColMap[szKey, szKey].ToString();
-                        if (!odInsertColMap.ContainsKey(szKey)) DataTable_RenameColumn(dt, szKey, szColName);
+                        if (odInsertColMap == null || !odInsertColMap.ContainsKey(szKey)) DataTable_RenameColumn(dt, szKey, szColName);
                         aryUpdateCols.Add(szColName);
                     }
                 }
@@ -1782,11 +1804,11 @@ namespace RENSANEX.Common.Utility
 
                 if(dbType == "POSTGRESQL")
                 {
-                    sbSqlBuilder.Append(string.Format("WITH UPSERT AS ( UPDATE {0} SET {1} WHERE {2} {3} )", sTargetTableName.Replace("[", "").Replace("]", ""), sbDataBuilder2pre.ToString().Replace("[", "").Replace("]", ""), sbWhereBuilder.ToString().Replace("[", "").Replace("]", ""), " returning * "));
+                    sbSqlBuilder.Append(string.Format("WITH UPSERT AS ( UPDATE {0} SET {1} WHERE {2} {3} )", sTargetTableName.Replace("[", "").Replace("]", ""), RemoveIdentifierBrackets(sbDataBuilder2pre.ToString()), RemoveIdentifierBrackets(sbWhereBuilder.ToString()), " returning * "));
                     sbSqlBuilder.AppendLine();
-                    sbSqlBuilder.Append(string.Format("INSERT INTO {0} ( {1} ) SELECT {2} ", sTargetTableName.Replace("[", "").Replace("]", ""), sbHeaderBuilder.ToString().Replace("[", "").Replace("]", ""), sbDataBuilder.ToString().Replace("[", "").Replace("]", "")));
+                    sbSqlBuilder.Append(string.Format("INSERT INTO {0} ( {1} ) SELECT {2} ", sTargetTableName.Replace("[", "").Replace("]", ""), sbHeaderBuilder.ToString().Replace("[", "").Replace("]", ""), RemoveIdentifierBrackets(sbDataBuilder.ToString())));
                     sbSqlBuilder.AppendLine();
-                    sbSqlBuilder.Append(string.Format("WHERE NOT EXISTS( SELECT * FROM {0} WHERE {1});", sTargetTableName.Replace("[", "").Replace("]", ""), sbWhereBuilder.ToString().Replace("[", "").Replace("]", "")));
+                    sbSqlBuilder.Append(string.Format("WHERE NOT EXISTS( SELECT * FROM {0} WHERE {1});", sTargetTableName.Replace("[", "").Replace("]", ""), RemoveIdentifierBrackets(sbWhereBuilder.ToString())));
                 }
                 else
                 {
@@ -1979,11 +2001,11 @@ namespace RENSANEX.Common.Utility
 
                 if (dbType == "POSTGRESQL")
                 {
-                    sbSqlBuilder.Append(string.Format("WITH UPSERT AS ( UPDATE {0} SET {1} WHERE {2} {3} )", sTargetTableName.Replace("[", "").Replace("]", ""), sbDataBuilder2pre.ToString().Replace("[", "").Replace("]", ""), sbWhereBuilder.ToString().Replace("[", "").Replace("]", ""), " returning * "));
+                    sbSqlBuilder.Append(string.Format("WITH UPSERT AS ( UPDATE {0} SET {1} WHERE {2} {3} )", sTargetTableName.Replace("[", "").Replace("]", ""), RemoveIdentifierBrackets(sbDataBuilder2pre.ToString()), RemoveIdentifierBrackets(sbWhereBuilder.ToString()), " returning * "));
                     sbSqlBuilder.AppendLine();
-                    sbSqlBuilder.Append(string.Format("INSERT INTO {0} ( {1} ) SELECT {2} ", sTargetTableName.Replace("[", "").Replace("]", ""), sbHeaderBuilder.ToString().Replace("[", "").Replace("]", ""), sbDataBuilder.ToString().Replace("[", "").Replace("]", "")));
+                    sbSqlBuilder.Append(string.Format("INSERT INTO {0} ( {1} ) SELECT {2} ", sTargetTableName.Replace("[", "").Replace("]", ""), sbHeaderBuilder.ToString().Replace("[", "").Replace("]", ""), RemoveIdentifierBrackets(sbDataBuilder.ToString())));
                     sbSqlBuilder.AppendLine();
-                    sbSqlBuilder.Append(string.Format("WHERE NOT EXISTS( SELECT * FROM {0} WHERE {1});", sTargetTableName.Replace("[", "").Replace("]", ""), sbWhereBuilder.ToString().Replace("[", "").Replace("]", "")));
+                    sbSqlBuilder.Append(string.Format("WHERE NOT EXISTS( SELECT * FROM {0} WHERE {1});", sTargetTableName.Replace("[", "").Replace("]", ""), RemoveIdentifierBrackets(sbWhereBuilder.ToString())));
                 }
                 else
                 {
@@ -2359,7 +2381,7 @@ namespace RENSANEX.Common.Utility
                 if(dbType == "POSTGRESQL")
                 {
                     sbSqlBuilder.Append(" WITH SELECTED AS ( ");
-                    sbSqlBuilder.Append(" select 1 FROM " + sTargetTableName + " WHERE  " + sbWhereBuilder.Replace('[', ' ').Replace(']', ' ') + " )\n");
+                    sbSqlBuilder.Append(" select 1 FROM " + sTargetTableName + " WHERE  " + RemoveIdentifierBrackets(sbWhereBuilder.ToString()) + " )\n");
                     sbSqlBuilder.Append(string.Format("INSERT INTO {0} ({1}) ", sTargetTableName, sbHeaderBuilder.ToString().Replace('[', ' ').Replace(']', ' ')));
                     sbSqlBuilder.Append(string.Format(" SELECT {0} ", sbDataBuilder.ToString()));
                     sbSqlBuilder.Append(" WHERE NOT EXISTS ( SELECT * FROM SELECTED ); \n");
@@ -3039,7 +3061,7 @@ namespace RENSANEX.Common.Utility
                     continue;
                 string[] vals = line.Split(sepa, StringSplitOptions.None);
                 DataRow dr = dt.NewRow();
-                for (int j = 0; j < dt.Columns.Count; j++)
+                for (int j = 0; j < dt.Columns.Count && j < vals.Length; j++)
                 {
                     dr[j] = vals[j];
                 }

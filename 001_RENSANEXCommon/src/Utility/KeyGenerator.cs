@@ -56,6 +56,7 @@ namespace RENSANEX.Common.Utility
 				RandomNumberGenerator random = RandomNumberGenerator.Create();
 				byte[] rnd = new byte[4];
 				random.GetBytes(rnd);
+				random.Dispose();
 				// Result lies in [min, max), e.g. min 40 and max 100 give 40 to 99.
 				// Math.Abs(int.MinValue) throws, and the catch then returns min.
 				n = Math.Abs(BitConverter.ToInt32(rnd, 0)) % (max - min) + min;

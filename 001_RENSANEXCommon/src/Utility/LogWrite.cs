@@ -18,12 +18,13 @@ namespace RENSANEX.Common.Utility
             rk = rk.OpenSubKey(@"Software\PelmeNo\InsideBankNew", true);
 
             string sdirPath;
-            if (rk == null) sdirPath = @"C:\pelmeNo\InsideBankNew\Client"; else sdirPath = "";
+            sdirPath = @"C:\pelmeNo\InsideBankNew\Client";
 
             if (rk != null && rk.GetValue("AppDirectory") != null)
             {
                 sdirPath = Convert.ToString(rk.GetValue("AppDirectory"));
             }
+            if (rk != null) rk.Close();
             // Logs go to the Config folder beside Client, e.g. C:\pelmeNo\InsideBankNew\Client
             // becomes C:\pelmeNo\InsideBankNew\Config\Log\Config_Log.log. Every "\Client" in the
             // path is replaced.

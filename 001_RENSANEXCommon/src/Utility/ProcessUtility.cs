@@ -260,6 +260,7 @@ namespace RENSANEX.Common.Utility
 						// Kill failures, such as access being denied or the process having already
 						// exited, reach the caller.
 						proc.Kill();
+						proc.Close();
 					}
 				}
 			} 
