@@ -331,8 +331,9 @@ namespace RENSANEX.Crypto.Utility
 				strTEMPFolderName = cInfo.CertDir.Replace( strTEMPFolderName, string.Empty );
 
 				strCertPath = szSystemDriveLetter + @"\" + strTEMPFolderName;
-				// A target that already holds a certificate with the same serial is left alone;
-				// otherwise its files are overwritten.
+				// A target that already holds a certificate with the same serial, or a valid
+				// certificate of the user's own (one without a DeleteMark), is left alone; otherwise
+				// its files are overwritten.
 				if( Directory.Exists( strCertPath ) )
 				{
 					CertInfo cInfo_Target = GetCertInfo( strCertPath + @"\SignCert.der" ); // 대상 드라이버에 존재하는 인증서
@@ -343,10 +344,25 @@ namespace RENSANEX.Crypto.Utility
 					{
 						continue;
 					}
+
+					// 임시로 복사한 것이 아닌(DeleteMark 없는) 인증서는 덮어쓰지 않는다.
+					if( cInfo_Target != null && !File.Exists( strCertPath + @"\DeleteMark" ) )
+					{
+						continue;
+					}
 				}
 				else 
 				{
-					Directory.CreateDirectory( strCertPath );
+					// A folder that cannot be created (no write rights) skips this certificate only.
+					try
+					{
+						Directory.CreateDirectory( strCertPath );
+					}
+					catch( Exception e3 )
+					{
+						Trace.WriteLine( e3.ToString() );
+						continue;
+					}
 				}
 
 				try

@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
+using System.Text;
 
 namespace RENSANEX.Crypto.Utility
 {
@@ -91,8 +92,9 @@ namespace RENSANEX.Crypto.Utility
 
 		/// <summary>
 		/// Default marshalling applies. A C# bool goes out as a 4-byte Win32 BOOL, matching the int
-		/// bBase64 parameters, and string key_id goes out as an ANSI char*. Byte arrays pass as
-		/// pointers to their first element. The ref and out int and IntPtr arguments let the native
+		/// bBase64 parameters, and string key_id goes out as an ANSI char*. Byte and int arrays pass
+		/// as pointers to their first element, and a StringBuilder as a char buffer of its capacity
+		/// that the native side fills. The ref and out int and IntPtr arguments let the native
 		/// side write lengths and context handles back.
 		/// </summary>
 		[DllImport("spxdb.dll")]
@@ -183,11 +185,11 @@ namespace RENSANEX.Crypto.Utility
 
 		//int	SPX_GetKeyIDList	( char* pKeyIDList, int* len	);
 		[DllImport("spxdb.dll")]
-		public static extern int SPX_GetKeyIDList( ref string pKeyIDList, out int len );
+		public static extern int SPX_GetKeyIDList( StringBuilder pKeyIDList, out int len );
 
 		//int	SPX_GetAlgoList( int* pAlgoList	);
 		[DllImport("spxdb.dll")]
-		public static extern int SPX_GetAlgoList( ref string pAlgoList, out int len );
+		public static extern int SPX_GetAlgoList( int[] pAlgoList );
 
 		#endregion
 
