@@ -185,6 +185,17 @@ namespace RENSANEX.Tests
         }
 
         [Fact]
+        public void ServerMode_SetsTheSharedMessageBeforeAnyError()
+        {
+            DatabaseManager.ServerLastErrorMessage = null;
+            DatabaseManager dm = Odbc();
+            dm.ServerMode = true;
+            int n;
+            Assert.Equal(1, dm.ExecuteNonQuery(" ", new Dictionary<string, Object>(), out n));
+            Assert.Equal("쿼리문이 지정되지 않았습니다.", DatabaseManager.ServerLastErrorMessage);
+        }
+
+        [Fact]
         public void ChangePasswordAndSchemaTable_RefuseOtherTypes()
         {
             DatabaseManager dm = Odbc();

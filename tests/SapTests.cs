@@ -55,8 +55,9 @@ namespace RENSANEX.Tests
             DataTable items = dsIn.Tables.Add("ITEMS");
             items.Columns.Add("MATNR");
             items.Columns.Add("MENGE");
-            items.Rows.Add("M-01", "5");
-            items.Rows.Add("M-02", DBNull.Value);
+            items.Columns.Add("MEINS ");   // RFC field names can come back padded
+            items.Rows.Add("M-01", "5", "EA");
+            items.Rows.Add("M-02", DBNull.Value, "BOX");
             GeneralDictionary exports = new GeneralDictionary();
             exports["BUKRS"] = " 1000 ";
             exports["GJAHR"] = 2024;
@@ -71,6 +72,7 @@ namespace RENSANEX.Tests
             Assert.Equal(2, ds.Tables["ITEMS"].Rows.Count);
             Assert.Equal("M-02", ds.Tables["ITEMS"].Rows[1]["MATNR"]);
             Assert.Equal("", ds.Tables["ITEMS"].Rows[1]["MENGE"]);
+            Assert.Equal("BOX", ds.Tables["ITEMS"].Rows[1]["MEINS"]);
         }
 
         [Fact]

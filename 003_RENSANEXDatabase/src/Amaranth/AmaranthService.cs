@@ -292,6 +292,7 @@ namespace RENSANEX.Database.Amaranth
                 // With no HTTP response, as on a timeout or DNS failure, only the message is kept.
                 // Otherwise the HTTP status code is carried along.
                 HttpWebResponse responseError = ex.Response as HttpWebResponse;
+                res = responseError; // closed in finally
                 if (responseError == null)
                 {
                     throw new AmaranthException(ex.Message);
@@ -532,15 +533,15 @@ namespace RENSANEX.Database.Amaranth
 
         private static string GetTransactionId()
         {
-            // A new Random is seeded from the clock on each call. Each digit is the first hex
-            // character of a value in 0x10000..0x20000. For example, 0.5 gives 0x18000, "18000",
-            // which yields "1".
+            // A new Random is seeded from the clock on each call. Each digit is the second hex
+            // character of a value in 0x10000..0x20000, the first being always 1. For example,
+            // 0.5 gives 0x18000, "18000", which yields "8".
             Random rand = new Random();
             StringBuilder transactionId = new StringBuilder();
             for (int i = 0; i < 8; i++)
             {
                 int number = Convert.ToInt32((1 + rand.NextDouble()) * 0x10000);
-                transactionId.Append(number.ToString("X").Substring(0, 1));
+                transactionId.Append(number.ToString("X").Substring(1, 1));
             }
 
             return transactionId.ToString();

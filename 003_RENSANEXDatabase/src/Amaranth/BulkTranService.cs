@@ -82,6 +82,12 @@ namespace RENSANEX.Database.Amaranth
 
             var resModel = JsonConvert.DeserializeObject<AmaranthModel.Response>(response_json);
 
+            // A body code other than 0, or no body, is the server's error.
+            if (resModel?.code != 0)
+            {
+                throw new AmaranthException(200, null, resModel?.code ?? -999, resModel?.msg);
+            }
+
             // Non-nullable column 'RESULT' with no default value
             // > NOT NULL 조건잘 경우 오류 발생하므로 데이터타입 강제 변경
             DataTable dt = ConvertDataColumnStringType(resModel.data);

@@ -69,9 +69,9 @@ namespace RENSANEX.Database.Amaranth
             // This service treats a body code of 0 as success, unlike login, which expects 200.
             // Any other code raises an AmaranthException that carries HTTP 200 and the server's
             // code and message.
-            if (resModel.code != 0)
+            if (resModel?.code != 0)
             {
-                throw new AmaranthException(200, null, resModel.code, resModel.msg);
+                throw new AmaranthException(200, null, resModel?.code ?? -999, resModel?.msg);
             }
 
             // Non-nullable column 'RESULT' with no default value

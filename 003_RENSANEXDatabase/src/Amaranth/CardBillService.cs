@@ -51,14 +51,13 @@ namespace RENSANEX.Database.Amaranth
             string str = Invoke(headerInfo.Method, headerInfo.Uri, jsonString, out log);
 
             AmaranthModel.Response response = JsonConvert.DeserializeObject<AmaranthModel.Response>(str);
-            // A null response also takes this branch, since null is not equal to 0; response.code
-            // is then read from null and throws a NullReferenceException instead of an
-            // AmaranthException.
+            // A null response also takes this branch, since null is not equal to 0, and is
+            // reported with the code -999 (no ERP response code).
             if (response?.code != 0)
             {
                 // The 200 passed here is fixed and not the real HTTP status; only the resultCode
                 // and resultMsg come from the response body.
-                throw new AmaranthException(200, null, response.code, response.msg);
+                throw new AmaranthException(200, null, response?.code ?? -999, response?.msg);
             }
 
             // response.data may be null when resultData is absent, and ConvertDataColumnStringType

@@ -48,13 +48,12 @@ namespace RENSANEX.Database.Amaranth
             string str = Invoke(headerInfo.Method, headerInfo.Uri, jsonString, out log);
 
             AmaranthModel.Response response = JsonConvert.DeserializeObject<AmaranthModel.Response>(str);
-            // A null response passes this check too and then fails on response.code with a
-            // NullReferenceException.
+            // A null response takes this branch too, with the code -999 (no ERP response code).
             if (response?.code != 0)
             {
                 // The 200 is a fixed value; the server's resultCode and resultMsg are what tell
                 // the errors apart.
-                throw new AmaranthException(200, null, response.code, response.msg);
+                throw new AmaranthException(200, null, response?.code ?? -999, response?.msg);
             }
 
             var dataTable = ConvertDataColumnStringType(response.data);

@@ -47,13 +47,13 @@ namespace RENSANEX.Database.Amaranth
             string str = Invoke(headerInfo.Method, headerInfo.Uri, jsonString, out log);
 
             AmaranthModel.Response response = JsonConvert.DeserializeObject<AmaranthModel.Response>(str);
-            // A null response also gets here, and the throw then fails on the null with a
-            // NullReferenceException.
+            // A null response also gets here, and is reported with the code -999 (no ERP response
+            // code).
             if (response?.code != 0)
             {
                 // The 200 is fixed; the server's code and message travel in the last two
                 // arguments.
-                throw new AmaranthException(200, null, response.code, response.msg);
+                throw new AmaranthException(200, null, response?.code ?? -999, response?.msg);
             }
 
             var dataTable = ConvertDataColumnStringType(response.data);

@@ -49,13 +49,12 @@ namespace RENSANEX.Database.Amaranth
             string str = Invoke(headerInfo.Method, headerInfo.Uri, jsonString, out log);
 
             AmaranthModel.Response response = JsonConvert.DeserializeObject<AmaranthModel.Response>(str);
-            // A null response takes this branch as well and then throws a NullReferenceException
-            // on response.code.
+            // A null response takes this branch as well, with the code -999 (no ERP response code).
             if (response?.code != 0)
             {
                 // The 200 is fixed; the server's result code and message are passed in the last
                 // two arguments.
-                throw new AmaranthException(200, null, response.code, response.msg);
+                throw new AmaranthException(200, null, response?.code ?? -999, response?.msg);
             }
 
             var dataTable = ConvertDataColumnStringType(response.data);

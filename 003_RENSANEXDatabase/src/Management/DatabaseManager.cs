@@ -281,7 +281,7 @@ namespace RENSANEX.Database.Management
                 if (ServerMode)
                 {
                     // In server mode every instance reads and writes the one static message.
-                    lock (ServerLastErrorMessage)
+                    lock (_lockServerLastErrorMessage)
                     {
                         return ServerLastErrorMessage;
                     }
@@ -295,7 +295,7 @@ namespace RENSANEX.Database.Management
             {
                 if (ServerMode)
                 {
-                    lock (ServerLastErrorMessage)
+                    lock (_lockServerLastErrorMessage)
                     {
                         ServerLastErrorMessage = value;
                     }
@@ -308,6 +308,7 @@ namespace RENSANEX.Database.Management
         }
 
         public static string ServerLastErrorMessage { get; set; }
+        private static readonly object _lockServerLastErrorMessage = new object();
 
 
         protected DbConnection _DbCon;

@@ -365,11 +365,11 @@ namespace RENSANEX.Database.Management
             {
                 try
                 {
-                    // While a shared transaction is pending, the command and the connection are
-                    // left open for the calls that follow.
+                    // While a shared transaction is pending, the connection is left open for the
+                    // calls that follow.
+                    if (dbCmd != null) dbCmd.Dispose();
                     if (_dbTransaction == null)
                     {
-                        if (dbCmd != null) dbCmd.Dispose();
                         if (UsePermanentConnection == false) Close();
                     }
                 }
@@ -670,8 +670,9 @@ namespace RENSANEX.Database.Management
             }
             finally
             {
-                // This overload does not dispose the command. Closing and releasing the lock
-                // happen outside a nested try, so an exception from Close skips the Exit below.
+                // Closing and releasing the lock happen outside a nested try, so an exception from
+                // Close skips the Exit below.
+                if (dbCmd != null) dbCmd.Dispose();
                 if (UsePermanentConnection == false) Close();
                 System.Threading.Monitor.Exit(_SyncExecute);
                 int nRows_Sub;
@@ -728,7 +729,7 @@ namespace RENSANEX.Database.Management
 
                 dbCmd.CommandTimeout = DbCommandTimeout;
                 dbCmd.CommandText = szQuery;
-                dbCmd.ExecuteNonQuery();
+                nRows = dbCmd.ExecuteNonQuery();
 
                 dbCmd.Transaction.Commit();
                 return 0; //Success

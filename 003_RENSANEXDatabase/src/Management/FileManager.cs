@@ -776,11 +776,13 @@ namespace RENSANEX.Database.Management
             catch (IOException iex)
             {
                 _szLastErrorMessage = iex.Message;
+                if (FS != null) FS.Close();
                 return -3;
             }
             catch (Exception ex)
             {
                 _szLastErrorMessage = ex.Message;
+                if (FS != null) FS.Close();
                 return -4;
             }
 
@@ -901,11 +903,13 @@ namespace RENSANEX.Database.Management
             catch (IOException iex)
             {
                 _szLastErrorMessage = iex.Message;
+                if (FS != null) FS.Close();
                 return -2;
             }
             catch (Exception ex)
             {
                 _szLastErrorMessage = ex.Message;
+                if (FS != null) FS.Close();
                 return -3;
             }
 

@@ -239,10 +239,8 @@ public class SAPManager : SAPBase {
         try {
             bool bConnected = false;
 
-            // Any earlier session is logged off and both references are dropped first, so a
-            // repeated Connect never leaves two sessions open. Close does not call
-            // SAPFunctions.Dispose, so the earlier COM object is only released through its own
-            // lifetime.
+            // Any earlier session is logged off, its COM object released and both references
+            // dropped first, so a repeated Connect never leaves two sessions open.
             Close();
 
             // 입력 체크
@@ -307,6 +305,7 @@ public class SAPManager : SAPBase {
 		} catch (Exception ex) {
             global::System.Diagnostics.Trace.WriteLine(ex.ToString());
         } finally {
+            if (_SAPFunctions != null) _SAPFunctions.Dispose();
             _SAPConnection = null;
             _SAPFunctions = null;
         }

@@ -335,10 +335,9 @@ namespace RENSANEX.Database.SAP
                                 while (enumeratorColumn.MoveNext())
                                 {
                                     comTableColumn = new SAPTableColumn(enumeratorColumn.Current);
-                                    // The row is written with the untrimmed column name, while the
-                                    // column was created with the trimmed name; the two agree only
-                                    // when the name has no surrounding spaces.
-                                    drTemp[comTableColumn.Name] = comTableRow[comTableColumn.Name];
+                                    // The column was created with the trimmed name, so the row is
+                                    // written under it too; the value is read by the SAP name.
+                                    drTemp[comTableColumn.Name.Trim()] = comTableRow[comTableColumn.Name];
                                 }
                             }
                             finally
@@ -446,7 +445,7 @@ namespace RENSANEX.Database.SAP
                                 while (enumeratorColumn.MoveNext())
                                 {
                                     comTableColumn = new SAPTableColumn(enumeratorColumn.Current);
-                                    drTemp[comTableColumn.Name] = comTableRow[comTableColumn.Name];
+                                    drTemp[comTableColumn.Name.Trim()] = comTableRow[comTableColumn.Name];
                                 }
                             }
                             finally
