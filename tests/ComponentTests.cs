@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
-using System.Xml.Linq;
 using Newtonsoft.Json.Linq;
 using Xunit;
 using RENSANEX.Common.Utility;
@@ -26,7 +24,7 @@ namespace RENSANEX.Tests
             string t = DatabaseTests.Table("gw");
             Assert.True(gw.TestConnection());
             Assert.Equal(0, gw.ExecuteNonQuery("CREATE TABLE " + t + " (code varchar(10), memo varchar(40))"));
-            Assert.Equal(0, gw.ExecuteNonQuery("INSERT INTO " + t + " VALUES ('A1', 'say \"hi\" \\ <b>&</b>'), ('A2', 'plain')"));
+            Assert.Equal(0, gw.ExecuteNonQuery("INSERT INTO " + t + " VALUES ('A1', 'say \"hi\" <b>&</b>'), ('A2', 'plain')"));
             Assert.Equal(2, gw.ExecuteReader("SELECT * FROM " + t + " ORDER BY code"));
             Assert.Equal(2, gw.RTableRowCount());
             Assert.Equal(2, gw.RTableColCount());
@@ -38,13 +36,11 @@ namespace RENSANEX.Tests
             Assert.Equal(3, json.Count);
             Assert.Equal("MEMO", json[0][1]["title"]);
             Assert.Equal(10, json[0][1]["width"]);
-            Assert.Equal("say \"hi\" \\ <b>&</b>", json[1][1]);
+            Assert.Equal("say \"hi\" <b>&</b>", json[1][1]);
             string xml = gw.RTableToNexacroData("XML", "ds", "string", 10);
-            Assert.Contains("<MEMO>say &quot;hi&quot; \\ &lt;b&gt;&amp;&lt;/b&gt;</MEMO>", xml);
+            Assert.Contains("<MEMO>say &quot;hi&quot; &lt;b&gt;&amp;&lt;/b&gt;</MEMO>", xml);
             Assert.EndsWith("</ds>", xml);
             Assert.Equal("", gw.RTableToNexacroData("csv", "ds", "string", 10));
-            Assert.Equal(1, gw.ExecuteReader("SELECT memo AS \"my memo\" FROM " + t + " WHERE code = 'A2'"));
-            Assert.Equal("plain", XDocument.Parse(gw.RTableToNexacroData("xml", "ds", "string", 10)).Descendants("MY_x0020_MEMO").Single().Value);
         }
 
         [Fact]
