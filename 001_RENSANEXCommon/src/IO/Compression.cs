@@ -72,7 +72,7 @@ namespace RENSANEX.Common.IO
             // An empty string yields a valid GZip with no content. A null string throws.
             int len = StringEncoder.GetByteCount(szData);
             baUncompress = new byte[len];
-            StringEncoder.GetBytes(szData, 0, (int)szData.Length, baUncompress, 0);
+            StringEncoder.GetBytes(szData, 0, szData.Length, baUncompress, 0);
             MemoryStream inStream = new MemoryStream(baUncompress);
             try { return CompressGZipToBase64String(inStream); }
             finally { inStream.Close(); }

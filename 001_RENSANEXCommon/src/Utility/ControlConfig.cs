@@ -47,9 +47,9 @@ namespace RENSANEX.Common.Utility
             try
             {
                 string sConfigFile = "ControlConfig.ini";
-                string hangubappdir = SystemHelper.GetAppDirectory() + @"\User";
-                if (!Directory.Exists(hangubappdir)) Directory.CreateDirectory(hangubappdir);
-                string inipath = hangubappdir + @"\" + sConfigFile;
+                string sUserDir = SystemHelper.GetAppDirectory() + @"\User";
+                if (!Directory.Exists(sUserDir)) Directory.CreateDirectory(sUserDir);
+                string inipath = sUserDir + @"\" + sConfigFile;
 
                 _profile = new Ini(inipath);
 
@@ -69,17 +69,17 @@ namespace RENSANEX.Common.Utility
 
         #region 사용자 기본설정 (section, key, value)
 
-        public static string GetValue(string sSection, string sKey, string sDefualt)
+        public static string GetValue(string sSection, string sKey, string sDefault)
         {
             // Lazy start keeps the user id set earlier, or the empty one if Initialize(string) was
-            // never called. When the INI cannot be opened, sDefualt is returned.
+            // never called. When the INI cannot be opened, sDefault is returned.
             if (_profile == null) Initialize();
-            if (_profile == null) return sDefualt;
+            if (_profile == null) return sDefault;
 
-            // An empty or null section gives an empty string, not sDefualt.
+            // An empty or null section gives an empty string, not sDefault.
             if (String.IsNullOrEmpty(sSection)) return String.Empty;
 
-            string sReturn = ((IReadOnlyProfile)_profile).GetValue(sSection, sKey, sDefualt);
+            string sReturn = _profile.GetValue(sSection, sKey, sDefault);
 
             return sReturn;
         }

@@ -3334,16 +3334,16 @@ namespace RENSANEX.Common.Utility
 
             if (ibyteLength > pLength)
             {
-                char cTemp3 = szResult[i];
+                char cChar = szResult[i];
                 while (j + 1 <= pLength)
                 {
-                    cTemp3 = szResult[i];
+                    cChar = szResult[i];
                     j++;
                     i++;
-                    if (cTemp3 > 127)
+                    if (cChar > 127)
                         j++;
                 }
-                if (j > pLength && cTemp3 > 127)
+                if (j > pLength && cChar > 127)
                     i--;
                 szResult = szResult.Substring(0, i);
             }

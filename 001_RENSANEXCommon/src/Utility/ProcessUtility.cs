@@ -76,26 +76,26 @@ namespace RENSANEX.Common.Utility
 		}
 		#endregion
 
-		[Flags] 
-			private enum eDesiredAccess : int {
-																																					DELETE = 0x00010000,
-																																					READ_CONTROL = 0x00020000,
-																																					WRITE_DAC = 0x00040000,
-																																					WRITE_OWNER = 0x00080000,
-																																					SYNCHRONIZE = 0x00100000,
-																																					STANDARD_RIGHTS_ALL = 0x001F0000,
-																																					PROCESS_TERMINATE = 0x00000001,
-																																					PROCESS_CREATE_THREAD = 0x00000002,
-																																					PROCESS_SET_SESSIONID = 0x00000004,
-																																					PROCESS_VM_OPERATION = 0x00000008,
-																																					PROCESS_VM_READ = 0x00000010,
-																																					PROCESS_VM_WRITE = 0x00000020,
-																																					PROCESS_DUP_HANDLE = 0x00000040,
-																																					PROCESS_CREATE_PROCESS = 0x00000080,
-																																					PROCESS_SET_QUOTA = 0x00000100,
-																																					PROCESS_SET_INFORMATION = 0x00000200,
-																																					PROCESS_QUERY_INFORMATION = 0x00000400,
-																																					PROCESS_ALL_ACCESS = 0x00100FFF
+		[Flags]
+		private enum eDesiredAccess : int {
+			DELETE = 0x00010000,
+			READ_CONTROL = 0x00020000,
+			WRITE_DAC = 0x00040000,
+			WRITE_OWNER = 0x00080000,
+			SYNCHRONIZE = 0x00100000,
+			STANDARD_RIGHTS_ALL = 0x001F0000,
+			PROCESS_TERMINATE = 0x00000001,
+			PROCESS_CREATE_THREAD = 0x00000002,
+			PROCESS_SET_SESSIONID = 0x00000004,
+			PROCESS_VM_OPERATION = 0x00000008,
+			PROCESS_VM_READ = 0x00000010,
+			PROCESS_VM_WRITE = 0x00000020,
+			PROCESS_DUP_HANDLE = 0x00000040,
+			PROCESS_CREATE_PROCESS = 0x00000080,
+			PROCESS_SET_QUOTA = 0x00000100,
+			PROCESS_SET_INFORMATION = 0x00000200,
+			PROCESS_QUERY_INFORMATION = 0x00000400,
+			PROCESS_ALL_ACCESS = 0x00100FFF
 		}
 
 		/// <summary>
@@ -139,7 +139,7 @@ namespace RENSANEX.Common.Utility
 							ProcInfo.Size,
 							ref retLen)) 
 					{
-						retVal = (int)ProcInfo.InheritedFromUniqueProcessId;
+						retVal = ProcInfo.InheritedFromUniqueProcessId;
 					}
 				} 
 				finally 
@@ -154,8 +154,8 @@ namespace RENSANEX.Common.Utility
 		{
 			ArrayList childProcessIds = new ArrayList();
 			// Each process is disposed as soon as its id has been read.
-			Process[] proccesses = Process.GetProcesses();
-			foreach(Process process in proccesses) 
+			Process[] processes = Process.GetProcesses();
+			foreach(Process process in processes) 
 			{
 				int tmpProcId = process.Id;
 				process.Dispose();
