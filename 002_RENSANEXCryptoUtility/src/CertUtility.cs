@@ -314,12 +314,12 @@ namespace RENSANEX.Crypto.Utility
 		public static void CopyTemporaryCertToFixedDrive()
 		{
 			string strFromCertPath   = string.Empty;
-			string strTEMPFolderName = string.Empty;
+			string strRelativePath = string.Empty;
 			string strCertPath       = string.Empty;
 			string strTargetDeleteMarkFile = string.Empty;
-			string szSystemDriveLetter     = string.Empty;
+			string szProgramFilesFolder     = string.Empty;
 
-			szSystemDriveLetter = GetProgramFilesFolder();
+			szProgramFilesFolder = GetProgramFilesFolder();
 			
 			// Removable only; the empty LocalLow argument also skips the LocalLow search.
 			ArrayList arCertList = GetCertList( string.Empty, CertType.Unknown, DriveType.Removable );
@@ -327,10 +327,9 @@ namespace RENSANEX.Crypto.Utility
 
 			foreach( CertInfo cInfo in arCertList )
 			{
-				strTEMPFolderName = Directory.GetDirectoryRoot( cInfo.CertDir );
-				strTEMPFolderName = cInfo.CertDir.Replace( strTEMPFolderName, string.Empty );
+				strRelativePath = cInfo.CertDir.Replace( Directory.GetDirectoryRoot( cInfo.CertDir ), string.Empty );
 
-				strCertPath = szSystemDriveLetter + @"\" + strTEMPFolderName;
+				strCertPath = szProgramFilesFolder + @"\" + strRelativePath;
 				// A target that already holds a certificate with the same serial, or a valid
 				// certificate of the user's own (one without a DeleteMark), is left alone; otherwise
 				// its files are overwritten.
@@ -398,16 +397,16 @@ namespace RENSANEX.Crypto.Utility
 		{
 			string[] arDirectoryList;
 			string   szDeleteMarkFile;
-			string   szSystemDriveLetter = string.Empty;
+			string   szNpkiFolder = string.Empty;
 
-			szSystemDriveLetter = GetProgramFilesFolder();          
-			szSystemDriveLetter += @"\NPKI";
+			szNpkiFolder = GetProgramFilesFolder();          
+			szNpkiFolder += @"\NPKI";
 
 			try
 			{
-				if( Directory.Exists( szSystemDriveLetter ) )
+				if( Directory.Exists( szNpkiFolder ) )
 				{
-					arDirectoryList = Directory.GetDirectories( szSystemDriveLetter, "cn=*", SearchOption.AllDirectories );
+					arDirectoryList = Directory.GetDirectories( szNpkiFolder, "cn=*", SearchOption.AllDirectories );
 
 					foreach( string szDir in arDirectoryList )
 					{
