@@ -105,7 +105,7 @@ namespace RENSANEX.Database.Management
         protected virtual DataSet ReadTable(string szTableName, string szWhereClause)
         {
             long nFromPos = 0;
-            bool nOver25000 = true;
+            bool bOver25000 = true;
             DataSet _dataSet = null;
             DataTable _destinationTable = null;
             
@@ -117,7 +117,7 @@ namespace RENSANEX.Database.Management
                 // comes back short. For example, 60,000 rows take three calls at offsets 0, 25,000
                 // and 50,000, and the last one returns 10,000 rows. Exactly 50,000 rows take a
                 // third call that returns 0 rows.
-                while (nOver25000)
+                while (bOver25000)
                 {
                     _dataSet = _sapMgr.ReadTable(szTableName, szWhereClause, nFromPos);
                     if (_dataSet == null) 
@@ -132,7 +132,7 @@ namespace RENSANEX.Database.Management
                         _destinationTable.Merge(_dataSet.Tables[szTableName]);
 
                         if (_dataSet.Tables[szTableName].Rows.Count < 25000)
-                            nOver25000 = false;
+                            bOver25000 = false;
                         else
                             nFromPos += 25000;
                     }

@@ -174,9 +174,9 @@ public class SAPManager : SAPBase {
             // connected.
             if (_SAPFunctions == null || _SAPConnection == null) return false;
             try {
-                // The COM status is an integer, and only 1 (RfcConnectionStatus.Connected) counts
+                // The COM status is an integer, and only RfcConnectionStatus.Connected counts
                 // as connected. Cancel, missing parameters and failed states all read as false.
-                if (_SAPConnection.IsConnected == 1) return true;
+                if (_SAPConnection.IsConnected == (int)SAPConnection.RfcConnectionStatus.Connected) return true;
                 return false;
             } catch (Exception ex) {
                 global::System.Diagnostics.Trace.WriteLine(ex.ToString());
