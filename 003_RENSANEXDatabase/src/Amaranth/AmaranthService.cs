@@ -108,10 +108,6 @@ namespace RENSANEX.Database.Amaranth
                 throw new Exception("로그인 요청 중 오류가 발생하였습니다.");
             }
 
-            DataTable dtResult = new DataTable();
-            dtResult.Columns.Add("authToken");
-            dtResult.Columns.Add("hashKey");
-
             Dictionary<string, string> ret = new Dictionary<string, string>();
 
             ret["hashKey"] = resModel.data.sessionInfo.hash;
@@ -408,7 +404,7 @@ namespace RENSANEX.Database.Amaranth
                 }
             }
 
-            return response as UncertModel.Response;
+            return response;
         }
 
         /// <summary>
