@@ -30,21 +30,20 @@ namespace IAGridBizLib {
         public int m_dwCookie;
         
         /// <summary>
-        /// The three ints are passed through unchanged in native order. This code gives them no
-        /// meaning beyond what the delegate type defines.
+        /// The column, row and value are passed through unchanged in native order.
         /// </summary>
-        public void OnCheckBoxClicked(int a, int b, int c) {
+        public void OnCheckBoxClicked(int nCol, int nRow, int nValue) {
             // The null check is needed because a sink created for push-button events still
             // receives check-box calls from the same connection point.
             if ((this.m_OnCheckBoxClickedDelegate != null)) {
-                this.m_OnCheckBoxClickedDelegate(a, b, c);
+                this.m_OnCheckBoxClickedDelegate(nCol, nRow, nValue);
             }
         }
         
-        public void OnPushButtonClicked(int a, int b) {
+        public void OnPushButtonClicked(int nCol, int nRow) {
             // The null check skips sinks that were created for check-box handlers.
             if ((this.m_OnPushButtonClickedDelegate != null)) {
-                this.m_OnPushButtonClickedDelegate(a, b);
+                this.m_OnPushButtonClickedDelegate(nCol, nRow);
             }
         }
         
@@ -59,7 +58,7 @@ namespace IAGridBizLib {
         }
     }
     
-    internal sealed partial class _DIAGridBizEvents_EventProvider : _DIAGridBizEvents_Event, System.IDisposable {
+    internal sealed class _DIAGridBizEvents_EventProvider : _DIAGridBizEvents_Event, System.IDisposable {
         
         private System.Runtime.InteropServices.ComTypes.IConnectionPointContainer m_ConnectionPointContainer;
         
@@ -69,27 +68,11 @@ namespace IAGridBizLib {
         
         private void Init() {
             System.Runtime.InteropServices.ComTypes.IConnectionPoint pConnectionPoint = null;
-            System.Guid _uuid = new System.Guid(new byte[] {
-                        222,
-                        107,
-                        241,
-                        192,
-                        108,
-                        184,
-                        22,
-                        76,
-                        191,
-                        71,
-                        207,
-                        197,
-                        185,
-                        218,
-                        221,
-                        87});
+            System.Guid _uuid = typeof(_DIAGridBizEvents).GUID;
             // FindConnectionPoint is asked for the outgoing event interface identified by this
             // Guid. The resulting connection point is shared by every sink this provider advises.
             this.m_ConnectionPointContainer.FindConnectionPoint(ref _uuid, out pConnectionPoint);
-            this.m_ConnectionPoint = ((System.Runtime.InteropServices.ComTypes.IConnectionPoint)(pConnectionPoint));
+            this.m_ConnectionPoint = pConnectionPoint;
             // Creating a new list here drops any previous one. That only happens after a full
             // teardown, when the old list had already been set to null.
             this.m_aEventSinkHelpers = new System.Collections.ArrayList();
