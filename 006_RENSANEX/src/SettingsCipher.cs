@@ -30,10 +30,10 @@ internal sealed class SettingsCipher
 
     public SettingsCipher()
     {
-        AES_KEY_SET();
+        SEED_KEY_SET();
     }
 
-    private void AES_KEY_SET()
+    private void SEED_KEY_SET()
     {
         sx.SetKey(CustKey1() + CustKey2() + CustKey3() + CustKey4());
         sx.UseHexaEncoding = false;

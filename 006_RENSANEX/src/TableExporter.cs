@@ -10,7 +10,7 @@ using Newtonsoft.Json;
 /// </summary>
 internal sealed class TableExporter
 {
-    public static string BuildExport(DataTable dt, string strType, string tableName, string ColumnMark, int iFont)
+    public static string BuildExport(DataTable dt, string strType, string tableName, string ColumnMark, int iColSize)
     {   
         if (dt == null)
             return string.Empty;
@@ -20,11 +20,11 @@ internal sealed class TableExporter
             System.Text.StringBuilder OutputData = new System.Text.StringBuilder();
             ArrayList ColumnInfo = new ArrayList(); //Column
             // { "id": [ [헤더 객체들], [행 값들], ... ] }
-            OutputData.AppendLine(string.Format("{{\t\"{0}\": [ ", EscapeCsv(tableName)));
+            OutputData.AppendLine(string.Format("{{\t\"{0}\": [ ", EscapeJson(tableName)));
 
             for (int i = 0; i < dt.Columns.Count; i++)
             {
-                ColumnInfo.Add(string.Format("{{\"title\":\"{0}\",\"fieldname\":\"{1}\",\"width\":{2}}}", EscapeCsv(dt.Columns[i].ColumnName), EscapeCsv(ColumnMark), iFont));
+                ColumnInfo.Add(string.Format("{{\"title\":\"{0}\",\"fieldname\":\"{1}\",\"width\":{2}}}", EscapeJson(dt.Columns[i].ColumnName), EscapeJson(ColumnMark), iColSize));
             }
 
             OutputData.Append("[" + JoinRow(ColumnInfo) + "]");
@@ -33,7 +33,7 @@ internal sealed class TableExporter
                 ColumnInfo.Clear();
                 for (int i = 0; i < dt.Columns.Count; i++)
                 {
-                    ColumnInfo.Add(string.Format("\"{0}\"", TableExporter.EscapeCsv(dr[i].ToString())));
+                    ColumnInfo.Add(string.Format("\"{0}\"", EscapeJson(dr[i].ToString())));
                 }
 
                 OutputData.AppendLine(",");
@@ -54,7 +54,7 @@ internal sealed class TableExporter
 
             for (int i = 0; i < dt.Columns.Count; i++)
             {
-                OutputData.AppendLine(string.Format("\t\t<Column title= \"{0}\" fieldname=\"{1}\"  width=\"{2}\" > </Column>", EscapeMarkup(dt.Columns[i].ColumnName), ColumnMark, iFont));
+                OutputData.AppendLine(string.Format("\t\t<Column title= \"{0}\" fieldname=\"{1}\"  width=\"{2}\" > </Column>", EscapeMarkup(dt.Columns[i].ColumnName), ColumnMark, iColSize));
             }
 
             OutputData.AppendLine("\t</DATA>");
@@ -81,13 +81,13 @@ internal sealed class TableExporter
     /// <summary>
     /// ArrayList 정보를 문자열로 변환 리턴 구분자로 분리하여 출력
     /// </summary>
-    public static string JoinValues(ArrayList ListInfo, string Delin)
+    public static string JoinValues(ArrayList ListInfo, string Delim)
     {
         if (ListInfo == null || ListInfo.Count <= 0)
             return string.Empty;
 
-        if (string.IsNullOrEmpty(Delin))
-            Delin = string.Empty;
+        if (string.IsNullOrEmpty(Delim))
+            Delim = string.Empty;
 
         System.Text.StringBuilder RtnVal = new System.Text.StringBuilder();
         if (ListInfo.Count == 1)
@@ -99,7 +99,7 @@ internal sealed class TableExporter
         for (int i = 0; i < ListInfo.Count - 1; i++)
         {
             RtnVal.Append(ListInfo[i]);
-            RtnVal.Append(Delin);
+            RtnVal.Append(Delim);
         }
         RtnVal.Append(ListInfo[ListInfo.Count - 1]);
 
@@ -117,11 +117,11 @@ internal sealed class TableExporter
     /// <summary>
     /// JSON 문자열 값으로 이스케이프한다. (", \, 제어문자)
     /// </summary>
-    public static string EscapeCsv(string Disvalue)
+    public static string EscapeJson(string Value)
     {
-        if (string.IsNullOrEmpty(Disvalue))
+        if (string.IsNullOrEmpty(Value))
             return string.Empty;
-        string quoted = JsonConvert.ToString(Disvalue);
+        string quoted = JsonConvert.ToString(Value);
         return quoted.Substring(1, quoted.Length - 2);
     }
 

@@ -72,25 +72,23 @@ namespace RENSANEX.Component
 
 				if (false == File.Exists(FilePathName)) 
 				{
-					toReturn = -1;
-					return toReturn;
+					return -1;
 				}
 					
 				string ext = Path.GetExtension(FilePathName);
 				if(ext.ToLower().Equals(StringLookup.LoadString(1852178283)) || ext.ToLower().Equals(StringLookup.LoadString(1852178276))) 
 				{
 					bool ibExcelParseError = false;
-					FileImporterForm table = null;
+					FileImporterForm form = null;
 					try 
 					{
-						table = new FileImporterForm();
-						AxIAGridBizLib.AxIAGridBiz axIAG = table.axIAG;
+						form = new FileImporterForm();
+						AxIAGridBizLib.AxIAGridBiz axIAG = form.axIAG;
 						String connectionString = StringLookup.LoadString(1852178288) + FilePathName + StringLookup.LoadString(1852178048) + SheetName;
 						if(axIAG.OpenFile(connectionString) == 0) 
 						{
 							string rawSheetNames = axIAG.GetFilePathName();
-							string pureRawSheetNames = rawSheetNames;
-							string[] sheetNameList = pureRawSheetNames.Split(new string[] { StringLookup.LoadString(1852178072) }, StringSplitOptions.RemoveEmptyEntries);
+							string[] sheetNameList = rawSheetNames.Split(new string[] { StringLookup.LoadString(1852178072) }, StringSplitOptions.RemoveEmptyEntries);
 							string sheetName;
 							sheetNames = new ArrayList();
 							foreach (string lsSheetName in sheetNameList)
@@ -171,13 +169,12 @@ namespace RENSANEX.Component
 					}
 					finally
 					{
-						if (null != table) table.Dispose();
+						if (null != form) form.Dispose();
 					}
 
 					if (false == ibExcelParseError) 
 					{
-						toReturn = 0;
-						return toReturn;
+						return 0;
 					}
 
 					#region IAGrid was failed. Retry using ExcelProvider
@@ -186,8 +183,7 @@ namespace RENSANEX.Component
 					if (null == sheetNames) 
 					{
 						LastErrorMessage = StringLookup.LoadString(1852178084) + ExcelProvider.LastErrorMessage;
-						toReturn = -11;
-						return toReturn;
+						return -11;
 					}
 
 					if (string.IsNullOrEmpty(SheetName)) 
@@ -199,8 +195,7 @@ namespace RENSANEX.Component
 					if (null == resultTable) 
 					{
 						LastErrorMessage = StringLookup.LoadString(1852178153) + ExcelProvider.LastErrorMessage;
-						toReturn = -12;
-						return toReturn;
+						return -12;
 					}
 					#endregion
 				} 
@@ -219,7 +214,7 @@ namespace RENSANEX.Component
 					{
 						if (string.IsNullOrEmpty(Delimeter))
 						{
-							parser.ColumnDelimiter = (char)(0x09);
+							parser.ColumnDelimiter = '\t';
 						}
 						else
 						{
@@ -232,8 +227,7 @@ namespace RENSANEX.Component
 				else
 				{
 					LastErrorMessage = StringLookup.LoadString(1852177942);
-					toReturn = -100; // The file format is wrong.
-					return toReturn;
+					return -100; // The file format is wrong.
 				}
 
 				toReturn = 0;
