@@ -668,13 +668,13 @@ namespace RENSANEX.Common.Command
             string szDivideValue = (string)gdParams["p2"];
             string szPrecision = (string)gdParams["p3"];
             string szValue;
-            double dOldValue, dDiviedValue;
+            double dOldValue, dDividedValue;
             try 
             {
-                dDiviedValue = Convert.ToDouble(szDivideValue);
+                dDividedValue = Convert.ToDouble(szDivideValue);
                 // Dividing by zero returns -1 and parsing failure returns -2, both before any row
                 // changes.
-                if (dDiviedValue == 0) return -1;
+                if (dDividedValue == 0) return -1;
             } 
             catch (Exception)
             {
@@ -690,7 +690,7 @@ namespace RENSANEX.Common.Command
                     szValue = dr[szColName].ToString().Replace(",", "");
                     if (string.IsNullOrEmpty(szValue)) continue;
                     dOldValue = Convert.ToDouble(szValue);
-                    dOldValue = dOldValue / dDiviedValue;
+                    dOldValue = dOldValue / dDividedValue;
                     // p3 sets the fixed-point decimals: 1234 / 1000 with p3 = "2" gives "1.23".
                     // The result is stored as text.
                     dr[szColName] = String.Format("{0:f" + szPrecision + "}", dOldValue);
