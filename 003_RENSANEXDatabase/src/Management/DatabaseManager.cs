@@ -996,11 +996,11 @@ namespace RENSANEX.Database.Management
         {
             if (e.CurrentState == ConnectionState.Open)
             {
-                Trace.WriteLine(string.Format("SubDBM : 연결되었습니다."));
+                Trace.WriteLine("SubDBM : 연결되었습니다.");
             }
             else if (e.CurrentState == ConnectionState.Closed)
             {
-                Trace.WriteLine(string.Format("SubDBM : 연결이 종료되었습니다."));
+                Trace.WriteLine("SubDBM : 연결이 종료되었습니다.");
 
                 // Reconnects the secondary only when _bUsePermanentConnection is true, which is
                 // separate from the UsePermanentConnection property.
@@ -1020,11 +1020,11 @@ namespace RENSANEX.Database.Management
         {
             if (e.CurrentState == ConnectionState.Open)
             {
-                Trace.WriteLine(string.Format("DBM : 연결되었습니다."));
+                Trace.WriteLine("DBM : 연결되었습니다.");
             }
             else if (e.CurrentState == ConnectionState.Closed)
             {
-                Trace.WriteLine(string.Format("DBM : 연결이 종료되었습니다."));
+                Trace.WriteLine("DBM : 연결이 종료되었습니다.");
 
                 // An unexpected close of a permanent connection triggers a reconnect. Close sets
                 // _DbClosing, which keeps a deliberate close from reconnecting.

@@ -17,7 +17,7 @@ namespace RENSANEX.Database.Management
     public class FileManager : MarshalByRefObject
     {
         #region - Property
-        private SphinxUtility _SP { get; set; }
+        private SphinxUtility _Sphinx { get; set; }
         /// <summary>
         /// Holds one handle per path exactly as the caller spelled it. The same file reached
         /// through a different string, such as other casing or a relative path, counts as a
@@ -39,7 +39,7 @@ namespace RENSANEX.Database.Management
         #region - Method
         public FileManager()
         {
-            _SP = new SphinxUtility();
+            _Sphinx = new SphinxUtility();
             _FileLockList = new Dictionary<string, SafeFileHandle>();
         }
 
@@ -58,7 +58,7 @@ namespace RENSANEX.Database.Management
             if (sDirectory[sDirectory.Length - 1] != '\\')
                 sDirectory += "\\";
 
-            return sDirectory += sFileName;
+            return sDirectory + sFileName;
         }
 
         /// <summary>
@@ -467,10 +467,10 @@ namespace RENSANEX.Database.Management
                         int iRet = 0;
                         if (read_gbn == "E") //암호화
                         {
-                            iRet = _SP.EncryptToBase64(sTempData, out sData);
+                            iRet = _Sphinx.EncryptToBase64(sTempData, out sData);
                             if (iRet < 0)
                             {
-                                _szLastErrorMessage = _SP.LastErrorMessage;
+                                _szLastErrorMessage = _Sphinx.LastErrorMessage;
                                 // Crypto failures pass through the utility's own negative code,
                                 // which can overlap this method's -1 to -4 codes.
                                 return iRet;
@@ -478,10 +478,10 @@ namespace RENSANEX.Database.Management
                         }
                         else //복호화
                         {
-                            iRet = _SP.DecryptToBase64(sTempData, out sData);
+                            iRet = _Sphinx.DecryptToBase64(sTempData, out sData);
                             if (iRet < 0)
                             {
-                                _szLastErrorMessage = _SP.LastErrorMessage;
+                                _szLastErrorMessage = _Sphinx.LastErrorMessage;
                                 return iRet;
                             }
                         }
@@ -601,19 +601,19 @@ namespace RENSANEX.Database.Management
                         int iRet = 0;
                         if (read_gbn == "E") //암호화
                         {
-                            iRet = _SP.EncryptToBinary(TEMP_BUFFER, out buffer);
+                            iRet = _Sphinx.EncryptToBinary(TEMP_BUFFER, out buffer);
                             if (iRet < 0)
                             {
-                                _szLastErrorMessage = _SP.LastErrorMessage;
+                                _szLastErrorMessage = _Sphinx.LastErrorMessage;
                                 return iRet;
                             }
                         }
                         else //복호화
                         {
-                            iRet = _SP.DecryptToBinary(TEMP_BUFFER, out buffer);
+                            iRet = _Sphinx.DecryptToBinary(TEMP_BUFFER, out buffer);
                             if (iRet < 0)
                             {
-                                _szLastErrorMessage = _SP.LastErrorMessage;
+                                _szLastErrorMessage = _Sphinx.LastErrorMessage;
                                 return iRet;
                             }
                         }
@@ -741,7 +741,7 @@ namespace RENSANEX.Database.Management
                     if (write_gbn == "E")
                     {
                         //sData 암호화
-                        int iRet = _SP.EncryptToBinary(buffer, out baData);
+                        int iRet = _Sphinx.EncryptToBinary(buffer, out baData);
                         if (iRet >= 0)
                         {
                             //sData 파일쓰기
@@ -753,7 +753,7 @@ namespace RENSANEX.Database.Management
                             return ret;
                         }
 
-                        _szLastErrorMessage = _SP.LastErrorMessage;
+                        _szLastErrorMessage = _Sphinx.LastErrorMessage;
                         FS.Close();
 
                         return iRet;
@@ -761,12 +761,12 @@ namespace RENSANEX.Database.Management
                     else
                     {
                         //sData 복호화
-                        int iRet = _SP.DecryptToBinary(buffer, out baData);
+                        int iRet = _Sphinx.DecryptToBinary(buffer, out baData);
 
                         if (iRet >= 0)
                             return WriteFiles(FS, baData); //sData 파일쓰기
 
-                        _szLastErrorMessage = _SP.LastErrorMessage;
+                        _szLastErrorMessage = _Sphinx.LastErrorMessage;
                         FS.Close();
 
                         return iRet;
@@ -876,11 +876,11 @@ namespace RENSANEX.Database.Management
                     if (write_gbn == "E")
                     {
                         //sData 암호화
-                        iRet = _SP.EncryptToBase64(sData, out sEnc);
+                        iRet = _Sphinx.EncryptToBase64(sData, out sEnc);
                         if (iRet >= 0)
                             return WriteFiles(FS, sEnc); //sData 파일쓰기
 
-                        _szLastErrorMessage = _SP.LastErrorMessage;
+                        _szLastErrorMessage = _Sphinx.LastErrorMessage;
                         FS.Close();
 
                         return iRet;
@@ -888,12 +888,12 @@ namespace RENSANEX.Database.Management
                     else
                     {
                         //sData 복호화
-                        iRet = _SP.DecryptToBase64(sData, out sEnc);
+                        iRet = _Sphinx.DecryptToBase64(sData, out sEnc);
 
                         if (iRet >= 0)
                             return WriteFiles(FS, sEnc); //sData 파일쓰기
 
-                        _szLastErrorMessage = _SP.LastErrorMessage;
+                        _szLastErrorMessage = _Sphinx.LastErrorMessage;
                         FS.Close();
 
                         return iRet;
