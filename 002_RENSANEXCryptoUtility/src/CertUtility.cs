@@ -314,10 +314,10 @@ namespace RENSANEX.Crypto.Utility
 		public static void CopyTemporaryCertToFixedDrive()
 		{
 			string strFromCertPath   = string.Empty;
-			string strRelativePath = string.Empty;
+			string strRelativePath   = string.Empty;
 			string strCertPath       = string.Empty;
 			string strTargetDeleteMarkFile = string.Empty;
-			string szProgramFilesFolder     = string.Empty;
+			string szProgramFilesFolder = string.Empty;
 
 			szProgramFilesFolder = GetProgramFilesFolder();
 			
